@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Qarth;
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Offers the flying gift for 30 diamonds or one ad. Both paths call FlyGiftTrigger and then
+    /// close.
+    /// </summary>
+    public class FlyGiftPanel : AbstractAnimPanel
+    {
+        [SerializeField] private Button m_BtnClose;
+        [SerializeField] private Button m_BtnAd;
+        [SerializeField] private Button m_BtnCost;
+        [SerializeField] private Text m_TxtCostDiamond;
+        [SerializeField] private Text m_TxtFlyGiftRate;
+        
+        protected override void OnUIInit()
+        {
+            base.OnUIInit();
+            m_BtnClose.onClick.AddListener(HideSelfWithAnim);
+            m_BtnCost.onClick.AddListener(() => { ClickCollect(); });
+            m_BtnAd.onClick.AddListener(ClickAd);
+        }
+
+        /// <summary>
+        /// isAd is true only from the ad callback, which skips the diamond charge.
+        /// </summary>
+        private void ClickCollect(bool isAd = false)
+        {
+            if (!isAd)
+            {
+                PlayerInfoMgr.AddDiamond(-30);
+            }
+            DataCenter.data.FlyGiftTrigger();
+            HideSelfWithAnim();
+        }
+
+        private void ClickAd()
+        {
+            GameExtensions.PlayAd(nameof(FlyGiftPanel), () => { ClickCollect(true); });
+        }
+
+        protected override void OnPanelOpen(params object[] args)
+        {
+            base.OnPanelOpen(args);
+            m_TxtCostDiamond.text = 30.ToString();
+            // The X5 shown here is fixed text. It is not read from FlyGiftTrigger.
+            m_TxtFlyGiftRate.text = string.Format("X{0}", 5);
+        }
+        
+        protected override void OnPanelHideComplete()
+        {
+            base.OnPanelHideComplete();
+            CloseSelfPanel();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Qarth;
+
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Caches one handler per class name, creating it on first request.
+    /// </summary>
+    public class HandlerMgr : TSingleton<HandlerMgr>
+    {
+
+        Dictionary<string, IBaseHandler> m_DicHandler;
+
+        public override void OnSingletonInit()
+        {
+            base.OnSingletonInit();
+            m_DicHandler = new Dictionary<string, IBaseHandler>();
+        }
+
+        public IBaseHandler GetHandlerByName(string className)
+        {
+            IBaseHandler baseObj = null;
+            m_DicHandler.TryGetValue(className, out baseObj);
+            // A null result from CreateHandler is not cached, and the next call retries; since the
+            // name is then already a key, Add throws ArgumentException.
+            if (baseObj == null)
+            {
+                baseObj = GameExtensions.CreateHandler<IBaseHandler>(className);
+                m_DicHandler.Add(className, baseObj);
+            }
+
+            return baseObj;
+        }
+    }
+}

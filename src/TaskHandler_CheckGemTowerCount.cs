@@ -1,0 +1,27 @@
+using UnityEngine;
+using Qarth;
+
+namespace SydaTia.Game
+{
+    //Gem tower count
+    public class TaskHandler_CheckGemTowerCount : TaskHandler
+    {
+
+        /// <summary>
+        /// Leaves the event id unset and adds one per event.
+        /// </summary>
+        protected override void RegisterEvent()
+        {
+            base.RegisterEvent();
+        }
+
+        protected override void LoadCurrentNum()
+        {
+        }
+
+        protected override void UpdateData(BigInteger count)
+        {
+            m_Data.AddCurrent(1);
+        }
+    }
+}
