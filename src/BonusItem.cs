@@ -35,7 +35,7 @@ namespace SydaTia.Game
             {
                 gameObject.SetActive(false);
                 TSingleton<TimerControllMgr>.S.BonusCheck = false;
-                DataCenter.data.ChangeBonusTime(false);
+                DataClassHandler<GameData>.data.ChangeBonusTime(false);
             }, 30f);
         }
 
@@ -45,7 +45,7 @@ namespace SydaTia.Game
             // callback.
             gameObject.SetActive(false);
             TSingleton<TimerControllMgr>.S.BonusCheck = false;
-            DataCenter.data.ChangeBonusTime(true);
+            DataClassHandler<GameData>.data.ChangeBonusTime(true);
             TMonoSingleton<Timer>.S.Cancel(m_IntTimerShow);
             
             GameExtensions.PlayAd("BonusPanel", () =>

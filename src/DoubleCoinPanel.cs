@@ -34,13 +34,13 @@ namespace SydaTia.Game
         {
             if (isFree)
             {
-                DataCenter.data.AddDoubleCoinTime();
+                DataClassHandler<GameData>.data.AddDoubleCoinTime();
             }
             else
             {
                 if (PlayerInfoMgr.AddDiamond(-10))
                 {
-                    DataCenter.data.AddDoubleCoinTime();
+                    DataClassHandler<GameData>.data.AddDoubleCoinTime();
                 }
             }
         }
@@ -63,11 +63,11 @@ namespace SydaTia.Game
 
         public void UpdateDoubleCoinTime(int key, params object[] para)
         {
-            m_Toggle.isOn = DataCenter.data.GetDoubleCoinLeftTime() > 0;
-            m_TxtTime.text = DateFormatHelper.FormatMaxUnitTimeOutTwo(DataCenter.data.GetDoubleCoinLeftTime());
+            m_Toggle.isOn = DataClassHandler<GameData>.data.GetDoubleCoinLeftTime() > 0;
+            m_TxtTime.text = DateFormatHelper.FormatMaxUnitTimeOutTwo(DataClassHandler<GameData>.data.GetDoubleCoinLeftTime());
             // A full bar means 1800 left. For example, 900 left fills the bar halfway. More than
             // 1800 left is not clamped here.
-            m_ImgFill.fillAmount = DataCenter.data.GetDoubleCoinLeftTime() / (float) 1800;
+            m_ImgFill.fillAmount = DataClassHandler<GameData>.data.GetDoubleCoinLeftTime() / (float) 1800;
             CheckBtnState();
         }
 
@@ -80,7 +80,7 @@ namespace SydaTia.Game
         {
             // Buying is blocked until the left time drops to 1650 or less, so at least 150 must
             // run down between purchases.
-            var canInteract = DataCenter.data.GetDoubleCoinLeftTime() <= 1650;
+            var canInteract = DataClassHandler<GameData>.data.GetDoubleCoinLeftTime() <= 1650;
             m_BtnAd.interactable = canInteract;
             m_BtnCost.interactable = canInteract && PlayerInfoMgr.playerDiamond >= 10;
         }

@@ -41,7 +41,7 @@ namespace SydaTia.Game
         /// </summary>
         private void GetReward()
         {
-            DataCenter.data.UpdateShootCount(150);
+            DataClassHandler<GameData>.data.UpdateShootCount(150);
             HideSelfWithAnim();
         }
 

@@ -32,7 +32,7 @@ namespace SydaTia.Game
             {
                 PlayerInfoMgr.AddDiamond(-30);
             }
-            DataCenter.data.FlyGiftTrigger();
+            DataClassHandler<GameData>.data.FlyGiftTrigger();
             HideSelfWithAnim();
         }
 

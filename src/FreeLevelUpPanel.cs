@@ -31,7 +31,7 @@ namespace SydaTia.Game
             {
                 m_Info.UpdateInfo(m_Info.level + m_TdFreeLevel.added_level);
                 // Called after UpdateInfo so the new level is what gets checked.
-                DataCenter.data.CheckMaxPlaneLevel(m_Info.level);
+                DataClassHandler<GameData>.data.CheckMaxPlaneLevel(m_Info.level);
                 HideSelfWithAnim();
             });
         }
@@ -45,8 +45,8 @@ namespace SydaTia.Game
             // OnPanelHideBegin.
             TSingleton<MergeMgr>.S.LockGrid(m_Info.id, true);
             m_TdFreeLevel = (TDFreeLevelUp) args[1];
-            m_ImgLeft.sprite = FindSprite(DataCenter.data.GetPlaneHandlerByLevel(m_Info.level).data.icon, true);
-            m_ImgRight.sprite = FindSprite(DataCenter.data.GetPlaneHandlerByLevel(m_Info.level + m_TdFreeLevel.added_level).data.icon, true);
+            m_ImgLeft.sprite = FindSprite(DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(m_Info.level).data.icon, true);
+            m_ImgRight.sprite = FindSprite(DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(m_Info.level + m_TdFreeLevel.added_level).data.icon, true);
             m_ImgLeft.SetNativeSize();
             m_ImgRight.SetNativeSize();
             // level is zero-based, so the labels add 1. For example, level 4 with added_level 2

@@ -43,6 +43,10 @@ namespace SydaTia.Game
         private Dictionary<Vector3, GrassBase> m_DicGrassPos = new Dictionary<Vector3, GrassBase>();
 
         private List<CarCutTime> m_LstCarCutTime = new List<CarCutTime>();
+        private bool m_IsBossMode;
+        private int m_IntTimerBoss = -1;
+        private int m_BossTimeLeft;
+        private int m_BossTimeTotal;
         private bool m_IsGroundLoaded;
         private float m_GroundRewardRate = 1;
         /// <summary>
@@ -261,6 +265,11 @@ namespace SydaTia.Game
             // CheckGroundCutCount.
             if (m_LstGrass.Count <= 0)
             {
+                if (m_IsBossMode)
+                {
+                    ChangeBossMode(false);
+                    TSingleton<EventSystem>.S.Send(EventID.ChangeBossState, (int)BossLevelState.Success);
+                }
                 LoadGround();
                 TSingleton<EventSystem>.S.Send(EventID.CheckGroundCutCount);
             }
@@ -306,6 +315,60 @@ namespace SydaTia.Game
         public GrassBase GetGrassByPos(Vector3 pos)
         {
             return m_DicGrassPos[pos];
+        }
+
+        /// <summary>
+        /// Boss mode lays a new lawn to be cut within the grade's boss time.
+        /// </summary>
+        public void ChangeBossMode(bool isBoss)
+        {
+            m_IsBossMode = isBoss;
+            TMonoSingleton<Timer>.S.Cancel(m_IntTimerBoss);
+            if (isBoss)
+            {
+                LoadGround();
+                StartBossTime(TDLevelSubUpTable.GetData(DataClassHandler<GameData>.data.grade).bpssTime, true);
+            }
+        }
+
+        /// <summary>
+        /// Counts the boss time down once a second on BossPanel; at zero ContinueBossPanel offers
+        /// more time.
+        /// </summary>
+        public void StartBossTime(int time, bool isNew)
+        {
+            m_BossTimeLeft = time;
+            if (isNew)
+            {
+                m_BossTimeTotal = time;
+            }
+            TMonoSingleton<Timer>.S.Cancel(m_IntTimerBoss);
+            UpdateBossTime();
+            m_IntTimerBoss = TMonoSingleton<Timer>.S.Post2Scale((count) =>
+            {
+                m_BossTimeLeft--;
+                UpdateBossTime();
+                if (m_BossTimeLeft <= 0)
+                {
+                    TMonoSingleton<Timer>.S.Cancel(m_IntTimerBoss);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ContinueBossPanel);
+                }
+            }, 1, -1);
+        }
+
+        private void UpdateBossTime()
+        {
+            BossPanel panel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.BossPanel) as BossPanel;
+            if (panel != null)
+            {
+                panel.SetBossTime(m_BossTimeLeft, m_BossTimeLeft / (float)m_BossTimeTotal);
+            }
+        }
+
+        public void BossLevelFail()
+        {
+            ChangeBossMode(false);
+            TSingleton<EventSystem>.S.Send(EventID.ChangeBossState, (int)BossLevelState.Fail);
         }
     }
 }

@@ -44,6 +44,12 @@ namespace SydaTia.Game
 		
 		private EInt m_DiamondTime = 0;
 		public int diamondTime { get { return m_DiamondTime; }}
+		
+		/// <summary>
+		/// Seconds the boss mode gives to cut the whole lawn.
+		/// </summary>
+		private EInt m_BpssTime = 0;
+		public int bpssTime { get { return m_BpssTime; }}
 
 		//解析行
 		public void ReadRow(DataStreamReader dataR ,int[] filedIndex)
@@ -89,6 +95,10 @@ namespace SydaTia.Game
 						m_DiamondTime = dataR.ReadInt();
 						break;
 					
+					case 8:
+						m_BpssTime = dataR.ReadInt();
+						break;
+					
 					default:
 						break;
                 }
@@ -101,7 +111,7 @@ namespace SydaTia.Game
 		/// </summary>
 		public static Dictionary<string, int> GetFieldHeadIndex()
 		{
-            Dictionary<string, int> stHeadIndex = new Dictionary<string, int>(8);
+            Dictionary<string, int> stHeadIndex = new Dictionary<string, int>(9);
 
 			stHeadIndex.Add("Id",0);
 			stHeadIndex.Add("NeedExp",1);
@@ -111,6 +121,7 @@ namespace SydaTia.Game
 			stHeadIndex.Add("GrassDesName",5);
 			stHeadIndex.Add("IsRotate",6);
 			stHeadIndex.Add("DiamondTime",7);
+			stHeadIndex.Add("BpssTime",8);
 
 			return stHeadIndex;
 		}
