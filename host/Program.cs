@@ -14,35 +14,43 @@ using UnityEngine.EventSystems;
 using EventSystem = UnityEngine.EventSystems.EventSystem;
 using UnityEngine.UI;
 
-static class Program
+public static class Host
 {
     const float FrameTime = 1f / 60;
+    /// <summary>Frames keep pace with the wall clock; the tests turn it off.</summary>
+    public static bool paced = true;
 
     static void Main()
     {
-        new GameObject("GameplayRoot").AddComponent<GameplayRoot>();
-        Run(0.5f);
+        Start();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var args = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (args.Length == 0 || args[0].StartsWith("#")) continue;
             try
             {
-                if (!Command(args)) return;
+                if (!Command(line)) return;
             }
             catch (Exception e)
             {
-                Console.WriteLine($"{args[0]}: {e.Message}");
+                Console.WriteLine($"{line}: {e.Message}");
             }
         }
         Engine.Quit();
     }
 
+    public static void Start()
+    {
+        new GameObject("GameplayRoot").AddComponent<GameplayRoot>();
+        Run(0.5f);
+    }
+
     static float Seconds(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static bool Command(string[] args)
+    /// <summary>One command line; false once the app has quit.</summary>
+    public static bool Command(string line)
     {
+        var args = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (args.Length == 0 || args[0].StartsWith("#")) return true;
         switch (args[0])
         {
             case "wait": Run(Seconds(args[1])); break;
@@ -57,7 +65,7 @@ static class Program
             case "touch": Touch(Seconds(args[1]), Seconds(args[2]), Seconds(args[3])); break;
             case "background":
                 Engine.Pause(true);
-                Thread.Sleep(TimeSpan.FromSeconds(Seconds(args[1])));
+                if (paced) Thread.Sleep(TimeSpan.FromSeconds(Seconds(args[1])));
                 Engine.Pause(false);
                 Run(FrameTime);
                 break;
@@ -69,7 +77,7 @@ static class Program
     }
 
     /// <summary>Runs frames for that many game seconds, one frame every 1/60 s of wall time.</summary>
-    static void Run(float seconds, Action eachFrame = null)
+    public static void Run(float seconds, Action eachFrame = null)
     {
         var clock = Stopwatch.StartNew();
         int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
@@ -78,12 +86,12 @@ static class Program
             eachFrame?.Invoke();
             Engine.Tick(FrameTime);
             var ahead = TimeSpan.FromSeconds((i + 1) * FrameTime) - clock.Elapsed;
-            if (ahead > TimeSpan.Zero) Thread.Sleep(ahead);
+            if (paced && ahead > TimeSpan.Zero) Thread.Sleep(ahead);
         }
     }
 
     /// <summary>A path of object names from an open panel (or any root object) down.</summary>
-    static GameObject Find(string path)
+    public static GameObject Find(string path)
     {
         var parts = path.Split('/');
         var panel = UIMgr.S.openPanels.LastOrDefault(p => p.gameObject.name == parts[0]);
@@ -141,7 +149,7 @@ static class Program
     }
 
     /// <summary>Each open panel, topmost last, with its active texts, buttons, toggles and fills.</summary>
-    static string Show()
+    public static string Show()
     {
         var sb = new StringBuilder();
         foreach (var panel in UIMgr.S.openPanels)

@@ -51,6 +51,7 @@ namespace UnityEngine
             PlayerPrefs.s_Values = null;
             Physics.s_Colliders.Clear();
             Physics.s_Bodies.Clear();
+            Physics.s_Touching.Clear();
             UnityEngine.EventSystems.EventSystem.current.pointerTargets.Clear();
         }
     }
