@@ -414,6 +414,7 @@ namespace SydaTia.Game
             {
                 m_CurrentExpBigInter = needExoCount;
                 isAddExp = false;
+                currentExp = m_CurrentExpBigInter.ToString();
                 TMonoSingleton<UIMgr>.S.OpenPanel(UIID.UnlockGrassPanel);
             }
             currentExp = m_CurrentExpBigInter.ToString();

@@ -85,14 +85,14 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// After 10 seconds a free plane is added; if no grid is free the counter keeps waiting and
+        /// After 10 seconds a free gift box is added; if no grid is free the counter keeps waiting and
         /// retries each second.
         /// </summary>
         private void CreateFreeBox(int count) {
             if (!m_FreeBox) {
                 m_FreeBoxCount++;
                 if (m_FreeBoxCount >= 10) {
-                    GridInfo grid = TSingleton<MergeMgr>.S.AddNewPlane(TDCannonBoxTable.GetRandomFreeLevel());
+                    GridInfo grid = TSingleton<MergeMgr>.S.AddNewPlane(TDCannonBoxTable.GetRandomFreeLevel(), -1, GridType.Spwan, true);
                     if (grid != null) {
                         m_FreeBoxCount = 0;
                         // Stays true until set from outside, so no new box is counted meanwhile.

@@ -76,5 +76,58 @@ namespace Game.Tests
             Do("tap GamingPanel/m_BtnBuyPlane", "touch 540 960 0.5");
             Assert.Equal(147, Data.shootCount);
         }
+    
+        [Fact]
+        public void J07_RefillAmmunitionForDiamondsOrByAd()
+        {
+            Start();
+            SetDiamonds(3);
+            Do("tap GamingPanel/m_BtnBuyPlane");
+            Data.UpdateShootCount(-150);
+            Do("touch 540 960 0.1", "tap FillBullectPanel/m_BtnCost");
+            Assert.Equal(150, Data.shootCount);
+            Assert.Equal(0, Data.diamonds);
+            Assert.False(IsOpen(UIID.FillBullectPanel));
+            Data.UpdateShootCount(-120);
+            Do("wait 0.1", "tap GamingPanel/m_BtnFillBullect");
+            Assert.Equal(150, Data.shootCount);
+        }
+
+        [Fact]
+        public void J08_FullExperienceGradesUpThroughTheUnlockGrassPanel()
+        {
+            Start();
+            Data.AddExp(new BigInteger(100));
+            Assert.True(IsOpen(UIID.UnlockGrassPanel));
+            Do("tap UnlockGrassPanel/m_BtnUp", "wait 1");
+            Assert.Equal(1, Data.grade);
+            Assert.Equal("0", Data.currentExp);
+            Assert.Equal("2", Text("GamingPanel/m_TxtGradeCount"));
+            Assert.True(Host.Find("GamingPanel/m_BtnWheel").activeSelf);
+            Assert.True(IsOpen(UIID.SignPanel));
+            Assert.Equal(625, Grass);
+            Assert.StartsWith("Grass1", GameplayMgr.S.trsRootEntity.GetComponentInChildren<GrassBase>().name);
+            Data.AddExp(new BigInteger(600));
+            Do("tap UnlockGrassPanel/m_BtnUp");
+            Assert.True(IsOpen(UIID.WheelPanel));
+            Data.AddExp(new BigInteger(3000));
+            Do("tap UnlockGrassPanel/m_BtnLow");
+            Assert.Equal(1, Data.grade);
+        }
+
+        [Fact]
+        public void J09_GroundUpgradeRaisesTheMoneyRate()
+        {
+            Start();
+            Do("tap GamingPanel/m_BtnGroundUp");
+            Assert.Equal("X1", Text("GroundUpPanel/m_TxtCurrentRate"));
+            Assert.Equal("X1.5", Text("GroundUpPanel/m_TxtNextRate"));
+            Assert.False(Btn("GroundUpPanel/m_BtnUp").interactable);
+            SetDiamonds(25);
+            Do("tap GroundUpPanel/m_BtnUp", "wait 1.1");
+            Assert.Equal(1, Data.groundLevel);
+            Assert.Equal(5, Data.diamonds);
+            Assert.Equal("X1.5", Text("GamingPanel/m_TxtRewardRate"));
+        }
     }
 }
