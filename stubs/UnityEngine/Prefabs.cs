@@ -114,7 +114,8 @@ namespace UnityEngine
         static GameObject Find(GameObject go, string path)
         {
             foreach (var part in path.Split('/'))
-                if (part != ".") go = go.transform.Find(part).gameObject;
+                if (part == "..") go = go.transform.parent.gameObject;
+                else if (part != ".") go = go.transform.Find(part).gameObject;
             return go;
         }
 

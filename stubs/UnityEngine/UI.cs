@@ -73,16 +73,27 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
+    public class ToggleGroup : MonoBehaviour { }
+
     public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
         bool m_IsOn;
         public ToggleEvent onValueChanged { get; } = new ToggleEvent();
-        /// <summary>Fires onValueChanged only when the value changes.</summary>
+        public ToggleGroup group { get; set; }
+        /// <summary>Fires onValueChanged only when the value changes; turning on turns the rest of its group off.</summary>
         public bool isOn
         {
             get => m_IsOn;
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                if (value && group)
+                    foreach (var other in group.GetComponentsInChildren<Toggle>(true))
+                        if (other != this && other.group == group) other.isOn = false;
+                onValueChanged.Invoke(value);
+            }
         }
     }
 }
