@@ -139,7 +139,7 @@ namespace UnityEngine
             var moving = new List<Collider>();
             foreach (var body in s_Bodies.ToArray())
             {
-                if (!body.gameObject.activeInHierarchy) continue;
+                if (!body.gameObject.m_Awoken || !body.gameObject.activeInHierarchy) continue;
                 if (!body.isKinematic)
                 {
                     if (body.useGravity) body.velocity += gravity * dt;

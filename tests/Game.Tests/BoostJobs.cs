@@ -144,8 +144,11 @@ namespace Game.Tests
             Start();
             Do("wait 62", "tap GamingPanel/m_BtnBuyPlane");
             Assert.True(IsOpen(UIID.FreeLevelUpPanel));
+            var bought = Data.gridInfo.Last();
+            int level = bought.level + TDFreeLevelUpTable.GetData(Data.maxPlaneLevel - bought.level).added_level;
             Do("tap FreeLevelUpPanel/m_BtnAd");
-            Assert.Contains(Data.gridInfo, g => g.level == 1);
+            Assert.Equal(level, bought.level);
+            Assert.False(IsOpen(UIID.FreeLevelUpPanel));
         }
     }
 }
