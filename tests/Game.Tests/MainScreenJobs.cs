@@ -20,6 +20,7 @@ namespace Game.Tests
             Assert.Equal("100", Text("GamingPanel/m_BtnBuyPlane/m_TxtPrice"));
             Assert.Equal("5", Text("GamingPanel/m_TransLevelItems/Level4/m_TxtLevel"));
             Assert.Equal(625, Grass);
+            Assert.NotNull(GameplayMgr.S.trsRootEntity.Find("Shooter(Clone)"));
             Assert.False(IsOpen(UIID.LogoPanel));
         }
 
@@ -67,6 +68,9 @@ namespace Game.Tests
             Assert.True(cut >= 5);
             Assert.Equal((900 + cut).ToString(), PlayerInfoMgr.playerCoins.ToString());
             Assert.Equal(cut.ToString(), Data.currentExp);
+            foreach (var grass in GameplayMgr.S.trsRootEntity.GetComponentsInChildren<GrassBase>()) grass.Hit(new BigInteger(-1));
+            Do("wait 0.7");
+            Assert.InRange(Grass, 600, 625);
         }
 
         [Fact]
