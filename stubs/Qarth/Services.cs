@@ -9,13 +9,12 @@ namespace Qarth
     public class AudioMgr : TMonoSingleton<AudioMgr>
     {
         int m_NextId;
-        public string lastSound { get; private set; }
         public bool isSoundEnable
         {
             get => PlayerPrefs.GetInt("sound_enable", 1) == 1;
             set => PlayerPrefs.SetInt("sound_enable", value ? 1 : 0);
         }
-        public int PlaySound(string soundName, bool loop = false) { lastSound = soundName; return ++m_NextId; }
+        public int PlaySound(string soundName, bool loop = false) => ++m_NextId;
         public int PlayBg(string soundName, bool loop = true) => ++m_NextId;
         public void SetVolume(int id, float volume) { }
     }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1;
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
         public Rigidbody() { Physics.s_Bodies.Add(this); }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -140,11 +139,8 @@ namespace UnityEngine
             foreach (var body in s_Bodies.ToArray())
             {
                 if (!body.gameObject.m_Awoken || !body.gameObject.activeInHierarchy) continue;
-                if (!body.isKinematic)
-                {
-                    if (body.useGravity) body.velocity += gravity * dt;
-                    body.transform.position += body.velocity * dt;
-                }
+                if (body.useGravity) body.velocity += gravity * dt;
+                body.transform.position += body.velocity * dt;
                 moving.AddRange(body.GetComponentsInChildren<Collider>().Where(c => c.Live));
             }
             var now = new HashSet<(Collider, Collider)>();

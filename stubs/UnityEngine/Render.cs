@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         public void SetTexture(string property, Texture texture) => m_Textures[property] = texture;
-        public Texture GetTexture(string property) => m_Textures.TryGetValue(property, out var t) ? t : null;
     }
 
     public class Mesh : Object

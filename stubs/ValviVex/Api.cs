@@ -10,11 +10,9 @@ namespace ValviVex.Api
 
     public static class AdStandIn
     {
-        public static int rewardedShown { get; private set; }
         public static bool IsRewardedReady(string placement) => true;
         public static void ShowRewarded(string placement, EventHandler<RewardedEventArgs> onRewarded)
         {
-            rewardedShown++;
             onRewarded?.Invoke(null, new RewardedEventArgs { Type = placement, Amount = 1 });
         }
         public static void ShowInterstitial(string placement) { }
