@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: bodies move by velocity and gravity, colliders are
-// boxes, spheres and circles in their object's space, overlaps send the trigger messages.
+// boxes and circles in their object's space, overlaps send the trigger messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,23 +74,6 @@ namespace UnityEngine
                 tMax = Math.Min(tMax, Math.Max(t1, t2));
             }
             return tMax >= Math.Max(tMin, 0) ? Math.Max(tMin, 0) : -1;
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Vector3 Center => transform.TransformPoint(center);
-        internal override float Radius { get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-        internal override bool Contains(Vector3 world, float pad) => Vector3.Distance(world, Center) <= Radius + pad;
-        internal override float Cast(Ray ray)
-        {
-            var oc = ray.origin - Center;
-            float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - Radius * Radius, disc = b * b - c;
-            if (disc < 0) return -1;
-            float t = -b - (float)Math.Sqrt(disc);
-            return t >= 0 ? t : (c <= 0 ? 0 : -1);
         }
     }
 

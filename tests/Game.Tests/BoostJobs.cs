@@ -4,7 +4,6 @@ using Qarth;
 using SydaTia.Game;
 using UnityEngine;
 using UnityEngine.UI;
-using ValviVex.Api;
 using Xunit;
 
 namespace Game.Tests

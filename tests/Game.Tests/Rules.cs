@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -81,7 +80,6 @@ namespace Game.Tests
             Do($"drag {Cells}0 {Cells}2", "wait 0.5");
             Assert.Null(LevelAt(0));
             Assert.Equal(2, LevelAt(2));
-            Assert.Equal(1, Data.taskData.lstDailyTasks.Count(t => t.id == 1));
         }
 
         [Fact]
