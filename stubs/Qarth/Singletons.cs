@@ -104,7 +104,7 @@ namespace Qarth
 
     public enum EngineEventID
     {
-        OnApplicationPauseChange = 1000000,
+        OnApplicationPauseChange,
         OnApplicationFocusChange,
         OnPanelUpdate,
     }

@@ -19,8 +19,6 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
             Physics.Step(Time.deltaTime);
             Messages.Frame();
             onFrame?.Invoke(dt);
@@ -47,7 +45,7 @@ namespace UnityEngine
             Messages.s_Live.Clear();
             onReset?.Invoke();
             onFrame = null; onPause = null; onFocus = null; onQuit = null;
-            Time.time = Time.unscaledTime = 0; Time.timeScale = 1;
+            Time.timeScale = 1;
             PlayerPrefs.s_Values = null;
             Physics.s_Colliders.Clear();
             Physics.s_Bodies.Clear();
@@ -60,8 +58,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }
 
@@ -123,7 +119,8 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.Scripting { public class PreserveAttribute : System.Attribute { } }
-namespace UnityEngine.Serialization { public class FormerlySerializedAsAttribute : System.Attribute { public FormerlySerializedAsAttribute(string oldName) { } } }
-namespace UnityEngine.SceneManagement { public static class SceneManager { } }
-namespace UnityEngine.SocialPlatforms.Impl { public class Score { } }
+// The code only names these namespaces in using lines: one placeholder type makes each exist.
+namespace UnityEngine.Scripting { public class Placeholder { } }
+namespace UnityEngine.Serialization { public class Placeholder { } }
+namespace UnityEngine.SceneManagement { public class Placeholder { } }
+namespace UnityEngine.SocialPlatforms.Impl { public class Placeholder { } }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -15,22 +15,13 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public Rigidbody() { Physics.s_Bodies.Add(this); }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Physics.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Physics.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
+            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Physics.fixedDeltaTime;
     }
 
     public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; } = true;
         protected Collider() { Physics.s_Colliders.Add(this); }
         internal bool Live => !m_Destroyed && enabled && gameObject && gameObject.m_Awoken && gameObject.activeInHierarchy;
         internal abstract bool Contains(Vector3 world, float pad);
@@ -42,26 +33,24 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override Vector3 Center => transform.TransformPoint(center);
+        internal override Vector3 Center => transform.position;
         internal override float Radius => (Vector3.Scale(size, transform.lossyScale) * 0.5f).magnitude;
 
         internal override bool Contains(Vector3 world, float pad)
         {
             var s = transform.lossyScale;
             var local = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-            var c = Vector3.Scale(center, s);
             var half = Vector3.Scale(size, s) * 0.5f;
-            return Math.Abs(local.x - c.x) <= Math.Abs(half.x) + pad && Math.Abs(local.y - c.y) <= Math.Abs(half.y) + pad
-                && Math.Abs(local.z - c.z) <= Math.Abs(half.z) + pad;
+            return Math.Abs(local.x) <= Math.Abs(half.x) + pad && Math.Abs(local.y) <= Math.Abs(half.y) + pad
+                && Math.Abs(local.z) <= Math.Abs(half.z) + pad;
         }
 
         internal override float Cast(Ray ray)
         {
             var inv = Quaternion.Inverse(transform.rotation);
             var s = transform.lossyScale;
-            var o = inv * (ray.origin - transform.position) - Vector3.Scale(center, s);
+            var o = inv * (ray.origin - transform.position);
             var d = inv * ray.direction;
             var half = Vector3.Scale(size, s) * 0.5f;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
@@ -79,10 +68,8 @@ namespace UnityEngine
 
     public class Collider2D : Collider
     {
-        public Vector2 offset { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Vector3 Center => transform.TransformPoint(offset);
-        internal override float Radius => radius * Math.Abs(transform.lossyScale.x);
+        internal override Vector3 Center => transform.position;
+        internal override float Radius => 0.5f * Math.Abs(transform.lossyScale.x);
         internal override bool Contains(Vector3 world, float pad)
         {
             var d = world - Center; d.z = 0;

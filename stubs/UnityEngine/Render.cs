@@ -8,7 +8,6 @@ namespace UnityEngine
     public class Texture : Object { }
     /// <summary>A blank placeholder image; it serves where a sprite or a texture is asked for.</summary>
     public class Sprite : Texture { }
-    public class AudioClip : Object { }
 
     public class Material : Object
     {
@@ -28,7 +27,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; } = new Material();
     }
 
@@ -36,7 +34,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
     public class TrailRenderer : Renderer { public void Clear() { } }
     public class LineRenderer : Renderer { }
@@ -59,9 +56,8 @@ namespace UnityEngine
         }
         public EmissionModule emission => default;
         public MainModule main => default;
-        public bool isPlaying { get; private set; }
-        public void Play(bool withChildren = true) => isPlaying = true;
-        public void Stop(bool withChildren = true, ParticleSystemStopBehavior behavior = ParticleSystemStopBehavior.StopEmitting) => isPlaying = false;
+        public void Play(bool withChildren = true) { }
+        public void Stop(bool withChildren = true, ParticleSystemStopBehavior behavior = ParticleSystemStopBehavior.StopEmitting) { }
         public void Clear() { }
     }
 

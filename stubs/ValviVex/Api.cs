@@ -4,16 +4,16 @@ using System;
 
 namespace ValviVex.Api
 {
-    public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
-    public class RewardedEventArgs : EventArgs { public string Type { get; set; } public double Amount { get; set; } }
-    public enum SplashOrientation { Portrait, Landscape }
+    public class AdFailedToLoadEventArgs : EventArgs { }
+    public class RewardedEventArgs : EventArgs { }
+    public enum SplashOrientation { }
 
     public static class AdStandIn
     {
         public static bool IsRewardedReady(string placement) => true;
         public static void ShowRewarded(string placement, EventHandler<RewardedEventArgs> onRewarded)
         {
-            onRewarded?.Invoke(null, new RewardedEventArgs { Type = placement, Amount = 1 });
+            onRewarded?.Invoke(null, new RewardedEventArgs());
         }
         public static void ShowInterstitial(string placement) { }
     }
