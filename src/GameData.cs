@@ -524,6 +524,7 @@ namespace SydaTia.Game
         /// </summary>
         public void AddSpeedUpTime()
         {
+            TSingleton<EventSystem>.S.Send(EventID.CheckCar);
             if (m_SpeedUpLeftTime <= 0)
             {
                 speedUpTimeStamp = GameExtensions.GetTimeStampAfterSec(GameExtensions.GetTimeStamp(), Define.SPEED_UP_TIME);

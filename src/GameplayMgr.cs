@@ -246,10 +246,7 @@ namespace SydaTia.Game
 					long.TryParse(lastTime, out lastLogin);
 					var anotherTime = startTime.AddMilliseconds(lastLogin);
 
-					// The saved stamp is read as milliseconds from the 1970 epoch but compared
-					// with local DateTime.Now, so the time zone offset feeds into this minute
-					// count.
-					var offH = (int)(System.DateTime.Now - anotherTime).TotalMinutes;
+					var offH = (int)(System.DateTime.UtcNow - anotherTime).TotalMinutes;
 					Log.i(offH);
 					// The offline panel needs more than one minute away, damage above zero, and
 					// either guide 1 finished or a grade above zero.

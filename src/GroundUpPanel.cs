@@ -22,6 +22,7 @@ namespace SydaTia.Game
         private Button m_BtnClose;
 
         private int m_CostGem;
+        private bool m_IsLastLevel;
         protected override void OnUIInit()
         {
             base.OnUIInit();
@@ -49,8 +50,9 @@ namespace SydaTia.Game
             TDGroundUp data = TDGroundUpTable.GetData(DataClassHandler<GameData>.data.groundLevel);
 
             // At the last ground level there is no next row, so the panel shows the current data
-            // and its cost as the next.
+            // and its cost as the next, and its up button stays off.
             TDGroundUp newData = TDGroundUpTable.GetData(DataClassHandler<GameData>.data.groundLevel + 1);
+            m_IsLastLevel = newData == null;
             if(newData == null)
             {
                 newData = data;
@@ -73,8 +75,8 @@ namespace SydaTia.Game
 
         private void OnDiamondAdd(int key = 0, params object[] para)
         {
-            // Enabled only when the balance covers the cost.
-            m_BtnUp.interactable = PlayerInfoMgr.playerDiamond >= m_CostGem;
+            // Enabled only when there is a next level and the balance covers the cost.
+            m_BtnUp.interactable = !m_IsLastLevel && PlayerInfoMgr.playerDiamond >= m_CostGem;
         }
 
         protected override void OnPanelHideComplete()

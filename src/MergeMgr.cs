@@ -172,9 +172,10 @@ namespace SydaTia.Game
 
         public bool Merge(GridItem move, GridItem target, bool isDoubleTap = false)
         {
-            // Any mismatch, including dropping on itself, turns into a swap or return instead of a
-            // merge.
-            if (move.Info == null || target.Info == null || move.Info.level != target.Info.level || move == target)
+            // Any mismatch, including dropping on itself or two planes of the top level (no plane
+            // row above), turns into a swap or return instead of a merge.
+            if (move.Info == null || target.Info == null || move.Info.level != target.Info.level || move == target
+                || TDPlaneTable.GetData(move.Info.level + 1) == null)
             {
                 SwitchPlane(move, target);
                 return false;

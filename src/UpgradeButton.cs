@@ -81,6 +81,17 @@ namespace SydaTia.Game
 
             UpdateUI();
         }
+        /// <summary>A destroyed button (a closed shop's cell) stops hearing the events it registered.</summary>
+        void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.FreeBuyPlane, FreeBuyPlane);
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnCoinsAdd, OnCoinsAdd);
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.UpdatePlaneBuyLevel, UpdatePlaneBuyLevel);
+            if (m_Handler != null)
+            {
+                m_Handler.On_ActionUpdatePrice -= OnUpdatePrice;
+            }
+        }
         #endregion
 
         #region 点击按钮 消息接收

@@ -67,6 +67,14 @@ namespace Game.Tests
             Do($"drag {Cells}4 {Cells}5", "wait 0.5", "tap GamingPanel/m_BtnTask");
             Assert.Equal(5, Data.diamonds);
             Assert.Equal("Cut lawns 0/1", Text("GamingPanel/m_TxtDesTask"));
+            // The ring's eighth task, Mow, counts a bought mower.
+            Data.taskData.rewardCount = 7;
+            Data.taskData.lstDailyTasks[7].SetActive(true);
+            SetDiamonds(10);
+            Do("tap GamingPanel/m_BtnCar", "tap SpeedUpPanel/m_BtnCost");
+            Assert.Equal("Mow 1/1", Text("GamingPanel/m_TxtDesTask"));
+            Do("tap GamingPanel/m_BtnTask");
+            Assert.Equal("Collect price boxes 0/1", Text("GamingPanel/m_TxtDesTask"));
         }
 
         [Fact]
@@ -82,6 +90,8 @@ namespace Game.Tests
             Assert.Equal("Plane 1", Text("ShopPanel/m_PlaneItemListView/Cell0/m_TxtPlaneName"));
             Do("tap ShopPanel/m_PlaneItemListView/Cell1/m_Button");
             Assert.Equal(1, LevelAt(0));
+            Do("tap ShopPanel/m_BtnClose", "wait 1", "tap GamingPanel/m_BtnBuyPlane");
+            Assert.Equal(0, LevelAt(1));
         }
 
         [Fact]
@@ -99,6 +109,20 @@ namespace Game.Tests
 
         [Fact]
         public void J16_OfflineRewardPaysDamageTimesSecondsAway()
+        {
+            // The time away is the same in any time zone.
+            var zone = System.Environment.GetEnvironmentVariable("TZ");
+            System.Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            System.TimeZoneInfo.ClearCachedData();
+            try { OfflineReward(); }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("TZ", zone);
+                System.TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        void OfflineReward()
         {
             Start();
             Data.AddGrade(1);

@@ -132,6 +132,11 @@ namespace Game.Tests
             Assert.Equal(1, Data.groundLevel);
             Assert.Equal(5, Data.diamonds);
             Assert.Equal("X1.5", Text("GamingPanel/m_TxtRewardRate"));
+            Data.AddGroundLevel();
+            SetDiamonds(50);
+            Do("tap GamingPanel/m_BtnGroundUp");
+            Assert.Equal("X2", Text("GroundUpPanel/m_TxtNextRate"));
+            Assert.False(Btn("GroundUpPanel/m_BtnUp").interactable);
         }
     }
 }

@@ -95,8 +95,10 @@ namespace Game.Tests
             SetDiamonds(4);
             Assert.False(Btn("WheelPanel/m_BtnSpin").interactable);
             SetDiamonds(5);
+            TSingleton<FloatMessage>.S.ShowMsg(null);
             Do("tap WheelPanel/m_BtnSpin");
-            Assert.Contains(Data.diamonds, new[] { 0, 5 });
+            bool diamondReward = TSingleton<FloatMessage>.S.lastMessage == TDLanguageTable.Get("wheelDiamondReward");
+            Assert.Equal(5 - Define.WHEEL_COST + (diamondReward ? 5 : 0), Data.diamonds);
         }
 
         [Fact]
@@ -134,6 +136,11 @@ namespace Game.Tests
             Assert.True(IsOpen(UIID.SurprisePanel));
             Do("wait 1.1");
             Assert.False(IsOpen(UIID.SurprisePanel));
+            // Two planes of the top level do not merge.
+            MergeMgr.S.AddNewPlane(40);
+            Do($"drag {Cells}0 {Cells}1", "wait 0.5");
+            Assert.Equal(40, LevelAt(0));
+            Assert.Equal(40, LevelAt(1));
         }
     }
 }
