@@ -27,7 +27,7 @@ namespace SydaTia.Game
             // initPrice times priceRate to the power of the level, then times the global price
             // rate, all as integer fractions; for example, 100 * 1.5^2 = 225 before the global
             // rate.
-            string[] rateArr = GameExtensions.dicimalToFraction(Mathf.Pow(float.Parse(m_Info.GetData().priceRate), m_Info.GetItemLevel()));
+            string[] rateArr = GameExtensions.dicimalToFraction(Mathf.Pow(float.Parse(m_Info.GetData().priceRate, System.Globalization.CultureInfo.InvariantCulture), m_Info.GetItemLevel()));
             string[] rateDenominateor = GameExtensions.dicimalToFraction(TSingleton<TowerMgr>.S.PriceRate);
             m_Price = (new BigInteger(m_Info.GetData().initPrice) * int.Parse(rateArr[0]) / int.Parse(rateArr[1]) * int.Parse(rateDenominateor[0]) / int.Parse(rateDenominateor[1])).ToString();
         }

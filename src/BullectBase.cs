@@ -69,12 +69,12 @@ namespace SydaTia.Game
             Vector3 dir = Vector3.up;
             if (m_EnermyBase != null)
             {
-                // Direction is from the fire point to the target's current position, so it homes;
+                // Direction is from the bullet to the target's current position, so it homes;
                 // with no target it flies straight up.
-                dir = (m_EnermyBase.transform.position - m_From).normalized;
+                dir = (m_EnermyBase.transform.position - transform.position).normalized;
             }
 
-            transform.position += dir * 30 * Time.deltaTime;
+            transform.position += dir * 30 * m_SpeedScale * Time.deltaTime;
 
             // Recycled past the left, right or top screen edge; there is no bottom check.
             if (transform.position.x > TMonoSingleton<GameCamMgr>.S.ScreenWidth / 2 || transform.position.x < -TMonoSingleton<GameCamMgr>.S.ScreenWidth / 2

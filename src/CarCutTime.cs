@@ -29,11 +29,13 @@ namespace SydaTia.Game
                 return;
             }
             m_StartTime += deltTime;
-            // Hits after 0.6 s; if the grass is gone or dead the timer keeps running and is never
-            // recycled.
-            if (m_StartTime > 0.6f && m_Grass != null && !m_Grass.IsDie())
+            // Hits after 0.6 s unless the grass is gone or dead; the timer is recycled either way.
+            if (m_StartTime > 0.6f)
             {
-                m_Grass.Hit(-1);
+                if (m_Grass != null && !m_Grass.IsDie())
+                {
+                    m_Grass.Hit(-1);
+                }
                 Recycle2Cache();
             }
 

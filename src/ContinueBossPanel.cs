@@ -22,7 +22,8 @@ namespace SydaTia.Game
             {
                 GameExtensions.PlayAd("ContinueBossPanel", () =>
                 {
-                    // A watched ad grants ten more seconds.
+                    // A watched ad stops the count-down and grants ten more seconds.
+                    Timer.S.Cancel(m_IntTimerCutdown);
                     TMonoSingleton<GroundMgr>.S.StartBossTime(10, false);
                     HideSelfWithAnim();
                 });

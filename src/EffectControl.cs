@@ -186,9 +186,9 @@ namespace SydaTia.Game
         public void PlayUiEffect(string name,Transform parent,UIElement element,float scale=50)
         {
 	        GameObject eff = GameObjectPoolMgr.S.Allocate(name);
+			if (eff == null) return;
 	        // Layer 5 is Unity's built-in UI layer.
 	        eff.SetAllLayer(5);
-			if (eff == null) return;
 	        eff.AddMissingComponent<ParticleCtrller>();
 	        eff.transform.SetParent(parent);
 	        eff.transform.localPosition = Vector3.zero;

@@ -101,6 +101,7 @@ namespace SydaTia.Game
             this.m_SpeedMultiplier = 1f;
             this.m_TargetMovement = Vector3.zero;
             this.currentMovement = Vector3.zero;
+            this.m_ExternalForce = Vector3.zero;
             float size = TDEnermyTable.GetData(enermyId).size;
             this.transform.localScale = new Vector3(size, size, size);
             // With moveTime 0 this divides by zero and gives an infinite speed.
@@ -198,15 +199,14 @@ namespace SydaTia.Game
                 {
                     aveDir += m_ColliderEnermy[i].transform.position;
                 }
-                // If every neighbour was removed above, the count is zero, the average becomes
-                // NaN, and the movement becomes NaN this frame.
+                // If every neighbour was removed above, the enemy keeps falling.
                 aveDir = aveDir / m_ColliderEnermy.Count;
-                Vector3 dir = -(aveDir - this.transform.position).normalized;
+                Vector3 dir = m_ColliderEnermy.Count == 0 ? Vector3.down : -(aveDir - this.transform.position).normalized;
                 // The move points away from the neighbours' centroid. Vertical push is damped to
                 // 80% and the speed is multiplied by 4 so overlaps separate quickly.
                 dir.y = dir.y * 0.8f;        
                 m_TargetMovement = dir;
-                m_SpeedMultiplier = 4f;
+                m_SpeedMultiplier = m_ColliderEnermy.Count == 0 ? 1f : 4f;
             }
             if (this.transform.position.y > 7f)
             {

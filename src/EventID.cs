@@ -43,5 +43,8 @@ namespace SydaTia.Game
         CheckGroundCutCount,
         CheckGetPiggyCount,
         CheckTowerCount,
+        CheckBrickSnowCount,
+        CheckGemTowerCount,
+        CheckLevelId,
     }
 }

@@ -4,8 +4,8 @@ using Qarth;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Offers the flying gift for 30 diamonds or one ad. Both paths call FlyGiftTrigger and then
-    /// close.
+    /// Offers the flying gift for 30 diamonds or one ad. A paid or watched path calls FlyGiftTrigger
+    /// and then closes; a short balance changes nothing.
     /// </summary>
     public class FlyGiftPanel : AbstractAnimPanel
     {
@@ -28,9 +28,9 @@ namespace SydaTia.Game
         /// </summary>
         private void ClickCollect(bool isAd = false)
         {
-            if (!isAd)
+            if (!isAd && !PlayerInfoMgr.AddDiamond(-30))
             {
-                PlayerInfoMgr.AddDiamond(-30);
+                return;
             }
             DataClassHandler<GameData>.data.FlyGiftTrigger();
             HideSelfWithAnim();

@@ -261,6 +261,8 @@ namespace SydaTia.Game
         {
             signData.ResetDataDirty();
             InitWithEmptyData();
+            m_GoldCount = new BigInteger(strCoins);
+            m_PiggyCoins = new BigInteger(strPiggyCoins);
         }
 
         /// <summary>

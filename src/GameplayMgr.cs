@@ -289,7 +289,7 @@ namespace SydaTia.Game
 					m_IntTimerOffPanel = -1;
 					UIMgr.S.OpenTopPanel(UIID.OffPanel, null,lastTime);
 				}
-				if (count >= 30)
+				else if (count >= 30)
 				{
 					UIMgr.S.OpenTopPanel(UIID.OffPanel, null,lastTime);
 					m_IntTimerOffPanel = -1;

@@ -134,7 +134,7 @@ namespace SydaTia.Game
                 // recycled.
                 m_LoadCar.ClearGrassLst();
             }
-            for (int i = 0; i < m_LstCarCutTime.Count; i++)
+            for (int i = m_LstCarCutTime.Count - 1; i >= 0; i--)
             {
                 m_LstCarCutTime[i].Recycle2Cache();
             }
@@ -178,7 +178,7 @@ namespace SydaTia.Game
 
         private void LoadBoxPrice()
         {
-            Vector3 size = m_CurGround.GetComponent<GroundBase>().topMesh.mesh.bounds.size;
+            Vector3 size = m_CurGround.GetComponent<GroundBase>().topMesh.sharedMesh.bounds.size;
             m_GroundLoadCount++;
             // A surprise box appears on every fifth ground load: counts 5, 10, 15 and so on.
             if (m_GroundLoadCount % 5 == 0)
@@ -199,7 +199,7 @@ namespace SydaTia.Game
         private void LoadGrass(bool firstInit = false)
         {
             TDLevelSubUp levelUp = TDLevelSubUpTable.GetData(DataClassHandler<GameData>.data.grade);
-            Vector3 size = m_CurGround.GetComponent<GroundBase>().topMesh.mesh.bounds.size;
+            Vector3 size = m_CurGround.GetComponent<GroundBase>().topMesh.sharedMesh.bounds.size;
             // Cell width after a 0.4 margin on each side; e.g. a top mesh 10.8 wide gives (10.8 -
             // 0.8) / 25 = 0.4 per cell.
             float oneSize = (size.x - 0.8f) / 25;

@@ -23,12 +23,11 @@ namespace SydaTia.Game
         {
             IBaseHandler baseObj = null;
             m_DicHandler.TryGetValue(className, out baseObj);
-            // A null result from CreateHandler is not cached, and the next call retries; since the
-            // name is then already a key, Add throws ArgumentException.
+            // A null result from CreateHandler is stored too, and the next call retries.
             if (baseObj == null)
             {
                 baseObj = GameExtensions.CreateHandler<IBaseHandler>(className);
-                m_DicHandler.Add(className, baseObj);
+                m_DicHandler[className] = baseObj;
             }
 
             return baseObj;

@@ -321,7 +321,7 @@ namespace SydaTia.Game
             {
                 // fightValue is stored as text, parsed as a float and truncated toward zero to a
                 // whole number, so "12.9" adds 12.
-                fireValue += new BigInteger((long)float.Parse(DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(lstAllInfo[i].level).data.fightValue));
+                fireValue += new BigInteger((long)float.Parse(DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(lstAllInfo[i].level).data.fightValue, System.Globalization.CultureInfo.InvariantCulture));
             }
             return fireValue;
         }

@@ -31,6 +31,11 @@ namespace SydaTia.Game
             GetSignReward(0);
         }
 
+        private void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(EventID.GetSignReward, GetSignReward);
+        }
+
         private void GetSignReward(int key, params object[] args)
         {
             var count = data.signData.signId;

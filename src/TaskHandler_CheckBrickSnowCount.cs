@@ -7,11 +7,9 @@ namespace SydaTia.Game
     public class TaskHandler_CheckBrickSnowCount : TaskHandler
     {
 
-        /// <summary>
-        /// No event id is set here, so this listens to the id the base field already holds.
-        /// </summary>
         protected override void RegisterEvent()
         {
+            m_EventId = EventID.CheckBrickSnowCount;
             base.RegisterEvent();
         }
 

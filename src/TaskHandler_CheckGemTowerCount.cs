@@ -8,10 +8,11 @@ namespace SydaTia.Game
     {
 
         /// <summary>
-        /// Leaves the event id unset and adds one per event.
+        /// Adds one per event.
         /// </summary>
         protected override void RegisterEvent()
         {
+            m_EventId = EventID.CheckGemTowerCount;
             base.RegisterEvent();
         }
 

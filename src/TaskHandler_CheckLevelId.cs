@@ -8,10 +8,11 @@ namespace SydaTia.Game
     {
 
         /// <summary>
-        /// Leaves the event id unset and adds one per trigger.
+        /// Adds one per trigger.
         /// </summary>
         protected override void RegisterEvent()
         {
+            m_EventId = EventID.CheckLevelId;
             base.RegisterEvent();
         }
 

@@ -79,10 +79,9 @@ namespace SydaTia.Game
             {
                 return;
             }
-            // The price is computed before the level rises, so it reflects the handler state
-            // before this add.
-            CalculatePrice();
             m_ItemLevel += level;
+            // The price is computed after the level rises, so it is the next level's price.
+            CalculatePrice();
             SetDataDirty();
         }
 

@@ -59,7 +59,7 @@ namespace SydaTia.Game
 			{
 				return handler;
 			}
-			else if(m_UpgradeHandlerMap.TryGetValue(m_UpgradeInfoList[m_UpgradeInfoList.Count-1].m_ItemID.ToString(), out handler))
+			else if(m_UpgradeInfoList.Count > 0 && m_UpgradeHandlerMap.TryGetValue(m_UpgradeInfoList[m_UpgradeInfoList.Count-1].m_ItemID.ToString(), out handler))
 			{
 				return handler;
 			}

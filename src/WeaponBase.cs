@@ -25,8 +25,8 @@ namespace SydaTia.Game
         public void Init(BigInteger dmg, Vector3 dir)
         {
             ClearTrail();
-            // A blade can cut up to 5 tiles. It is recycled only when the count has run out and
-            // the damage is used up.
+            // A blade can cut up to 5 tiles. It is recycled when the count has run out or the
+            // damage is used up.
             m_CutCount = 5;
             m_Dmg = dmg;
             // The y part is dropped so the throw stays level; the force is applied once per Init.
@@ -65,7 +65,7 @@ namespace SydaTia.Game
                 // Subtracts only what the tile absorbed, so leftover damage carries into the next
                 // tile.
                 m_Dmg -= other.GetComponent<GrassBase>().Hit(m_Dmg);
-                if (m_CutCount <= 0 && m_Dmg <= 0)
+                if (m_CutCount <= 0 || m_Dmg <= 0)
                 {
                     Recyle();
                 }

@@ -100,7 +100,6 @@ namespace Qarth
         public static T AddMissingComponent<T>(this GameObject go) where T : Component => go.GetComponent<T>() ?? go.AddComponent<T>();
         public static void SetAllLayer(this GameObject go, int layer)
         {
-            if (go == null) return;
             foreach (var t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = layer;
         }
         public static string GetEnumName(this Enum value) => value.ToString();

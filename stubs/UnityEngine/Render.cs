@@ -22,7 +22,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; } = new Mesh();
+        public Mesh sharedMesh { get; set; } = new Mesh();
     }
 
     public class Renderer : Component

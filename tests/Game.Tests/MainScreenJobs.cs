@@ -47,6 +47,7 @@ namespace Game.Tests
             Assert.Equal(1, Data.maxPlaneLevel);
             Assert.Equal(1, Data.shooterLevel);
             Assert.True(IsOpen(UIID.UnlockPlanePanel));
+            EffectControl.S.PlayUiEffect("NoSuchEffect", null, null);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -28,6 +29,9 @@ namespace Game.Tests
             Assert.Equal("0", Data.strCoins);
             Assert.Equal(0, Data.diamonds);
             Assert.False(PlayerInfoMgr.AddPiggyCoins(new BigInteger(-1)));
+            Data.ResetData();
+            PlayerInfoMgr.AddCoins(new BigInteger(1));
+            Assert.Equal("1001", Data.strCoins);
         }
 
         [Fact]
@@ -37,7 +41,10 @@ namespace Game.Tests
             var handler = Data.GetPlaneHandlerByLevel(2);
             Assert.Equal("625", handler.Price.ToString());
             handler.Info.AddItemLevel(2);
-            Assert.Equal("756", handler.Price.ToString());
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal("756", handler.Price.ToString()); }
+            finally { CultureInfo.CurrentCulture = culture; }
             Assert.Same(Data.GetPlaneHandlerByLevel(40), Data.GetPlaneHandlerByLevel(99));
         }
 
@@ -94,6 +101,15 @@ namespace Game.Tests
             Assert.Equal("0", Data.currentExp);
             Data.AddExp(new BigInteger(5));
             Assert.Equal("5", Data.currentExp);
+        }
+
+        [Fact]
+        public void ABladeCutsAtMostFiveTiles()
+        {
+            Start();
+            MergeMgr.S.AddNewPlane(10);
+            Do("wait 1.9");
+            Assert.InRange(625 - Grass, 1, 5);
         }
 
         [Fact]
@@ -191,6 +207,13 @@ namespace Game.Tests
             Assert.Equal(2, TaskMgr.S.GetCurrentTask().id);
             TaskMgr.S.GetReward();
             Assert.Equal(1, Data.taskData.rewardCount);
+            foreach (var handler in new TaskHandler[] { new TaskHandler_CheckBrickSnowCount(), new TaskHandler_CheckGemTowerCount(), new TaskHandler_CheckLevelId() })
+            {
+                var other = new TaskRecorder { id = 1, goal = "3", state = TaskStateEnum.Active };
+                handler.RegisterHandler(other);
+                PlayerInfoMgr.AddCoins(new BigInteger(1));
+                Assert.Equal("0", other.current);
+            }
         }
 
         [Fact]

@@ -52,8 +52,11 @@ namespace Game.Tests
         public void J30_FlyGiftPanelRecordsTheGiftTime()
         {
             Start();
-            SetDiamonds(30);
+            SetDiamonds(29);
             UIMgr.S.OpenPanel(UIID.FlyGiftPanel);
+            Do("tap FlyGiftPanel/m_BtnCost");
+            Assert.True(string.IsNullOrEmpty(Data.flyGiftTime));
+            SetDiamonds(30);
             Do("tap FlyGiftPanel/m_BtnCost");
             Assert.Equal(0, Data.diamonds);
             Assert.False(string.IsNullOrEmpty(Data.flyGiftTime));
