@@ -19,7 +19,7 @@ namespace Game.Tests
             Do("wait 1");
             var box = GameplayMgr.S.trsRootEntity.GetComponentInChildren<BoxPirceBase>();
             var screen = GameCamMgr.S.gameplayCamera.WorldToScreenPoint(box.transform.position);
-            Do($"touch {screen.x} {screen.y} 1.5");
+            Do($"touch {screen.x} {screen.y} 4");
             Assert.Single(Data.lstBoxPrice);
             Assert.Equal((MergeMgr.S.GetDmg() * 180).ToString(), Data.lstBoxPrice[0]);
             Assert.Equal("1", Text("GamingPanel/m_TxtBoxTips"));
