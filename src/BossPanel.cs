@@ -40,7 +40,7 @@ namespace SydaTia.Game
                 TMonoSingleton<GroundMgr>.S.ChangeBossMode(true);
                 // Passes Start as the state payload, driving the same path as the ChangeBossState
                 // event.
-                ChangeBossState(0, 0);
+                ChangeBossState(0, (int)BossLevelState.Start);
             });
         }
 

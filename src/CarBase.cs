@@ -67,14 +67,14 @@ namespace SydaTia.Game
                 m_NextGrassWeight += m_NextGrassWidthDir;
                 // At a row end, step one row and reverse; at the grid's top or bottom edge the row
                 // direction flips, so the sweep bounces back.
-                if (m_NextGrassWeight >= 25 || m_NextGrassWeight < 0)
+                if (m_NextGrassWeight >= Define.GRASS_WIDTH_COUNT || m_NextGrassWeight < 0)
                 {
                     //修改高纵坐标
                     m_NextGrassHeight += m_NextGrassHeightDir;
-                    if (m_NextGrassHeight >= 25)
+                    if (m_NextGrassHeight >= Define.GRASS_HEIGHT_COUNT)
                     {
                         m_NextGrassHeightDir = -1;
-                        m_NextGrassHeight = 24;
+                        m_NextGrassHeight = Define.GRASS_HEIGHT_COUNT - 1;
                     }
                     else if (m_NextGrassHeight < 0)
                     {
@@ -90,7 +90,7 @@ namespace SydaTia.Game
                     }
                     else
                     {
-                        m_NextGrassWeight = 24;
+                        m_NextGrassWeight = Define.GRASS_WIDTH_COUNT - 1;
                         m_NextGrassWidthDir = -1;
                     }
                 }

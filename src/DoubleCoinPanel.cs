@@ -5,8 +5,7 @@ using Qarth;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Sells a stretch of double coin income for 10 diamonds or one ad. The 10 here must match the
-    /// text, the charge and the button check.
+    /// Sells a stretch of double coin income for SPEED_UP_COST diamonds or one ad.
     /// </summary>
     public class DoubleCoinPanel : AbstractAnimPanel
     {
@@ -27,7 +26,7 @@ namespace SydaTia.Game
         }
         
         /// <summary>
-        /// The paid path grants time only when AddDiamond(-10) succeeds. The free path, used after
+        /// The paid path grants time only when the diamond spend succeeds. The free path, used after
         /// an ad, never charges.
         /// </summary>
         private void ClickGetSpeed(bool isFree = false)
@@ -38,7 +37,7 @@ namespace SydaTia.Game
             }
             else
             {
-                if (PlayerInfoMgr.AddDiamond(-10))
+                if (PlayerInfoMgr.AddDiamond(-Define.SPEED_UP_COST))
                 {
                     DataClassHandler<GameData>.data.AddDoubleCoinTime();
                 }
@@ -58,7 +57,7 @@ namespace SydaTia.Game
             // Refreshes once on open so the panel is correct before the first UpdateDoubleCoinTime
             // event arrives.
             UpdateDoubleCoinTime(0);
-            m_TxtCost.text = 10.ToString();
+            m_TxtCost.text = Define.SPEED_UP_COST.ToString();
         }
 
         public void UpdateDoubleCoinTime(int key, params object[] para)
@@ -82,7 +81,7 @@ namespace SydaTia.Game
             // run down between purchases.
             var canInteract = DataClassHandler<GameData>.data.GetDoubleCoinLeftTime() <= 1650;
             m_BtnAd.interactable = canInteract;
-            m_BtnCost.interactable = canInteract && PlayerInfoMgr.playerDiamond >= 10;
+            m_BtnCost.interactable = canInteract && PlayerInfoMgr.playerDiamond >= Define.SPEED_UP_COST;
         }
 
         protected override void OnPanelHideComplete()

@@ -26,8 +26,8 @@ namespace SydaTia.Game
 		void Init()
 		{
 			GameObject entityPrefab = null;
-			entityPrefab = m_ResLoader.LoadSync("SingleTable") as GameObject;
-			GameObjectPoolMgr.S.AddPool("SingleTable", entityPrefab, 5, 3);
+			entityPrefab = m_ResLoader.LoadSync(Define.SINGLR_TABLE) as GameObject;
+			GameObjectPoolMgr.S.AddPool(Define.SINGLR_TABLE, entityPrefab, 5, 3);
 		}
 
 		public GameObject GetObjByName(string name)

@@ -17,7 +17,7 @@ namespace SydaTia.Game
         {
             base.OnUIInit();
             // Set once in OnUIInit, since the cost never changes between openings.
-            m_TxtCost.text = 3.ToString();
+            m_TxtCost.text = Define.FILL_BULLECT_COST.ToString();
             m_BtnClose.onClick.AddListener(HideSelfWithAnim);
             m_BtnCost.onClick.AddListener(ClickCost);
             m_BtnAd.onClick.AddListener(ClickAd);
@@ -25,7 +25,7 @@ namespace SydaTia.Game
 
         private void ClickCost()
         {
-            if (PlayerInfoMgr.AddDiamond(-3))
+            if (PlayerInfoMgr.AddDiamond(-Define.FILL_BULLECT_COST))
             {
                 GetReward();
             }
@@ -41,7 +41,7 @@ namespace SydaTia.Game
         /// </summary>
         private void GetReward()
         {
-            DataClassHandler<GameData>.data.UpdateShootCount(150);
+            DataClassHandler<GameData>.data.UpdateShootCount(Define.SHOOT_COUNT);
             HideSelfWithAnim();
         }
 
@@ -50,7 +50,7 @@ namespace SydaTia.Game
             base.OnPanelOpen(args);
             // Checked only when the panel opens. A diamond change while it is open does not update
             // the button.
-            m_BtnCost.interactable = PlayerInfoMgr.playerDiamond >= 3;
+            m_BtnCost.interactable = PlayerInfoMgr.playerDiamond >= Define.FILL_BULLECT_COST;
         }
 
         protected override void OnPanelHideComplete()

@@ -28,7 +28,7 @@ namespace SydaTia.Game
         /// </summary>
         private void ClickCollect(bool isAd = false)
         {
-            if (!isAd && !PlayerInfoMgr.AddDiamond(-30))
+            if (!isAd && !PlayerInfoMgr.AddDiamond(-Define.FLY_GIFT_COST))
             {
                 return;
             }
@@ -44,9 +44,9 @@ namespace SydaTia.Game
         protected override void OnPanelOpen(params object[] args)
         {
             base.OnPanelOpen(args);
-            m_TxtCostDiamond.text = 30.ToString();
-            // The X5 shown here is fixed text. It is not read from FlyGiftTrigger.
-            m_TxtFlyGiftRate.text = string.Format("X{0}", 5);
+            m_TxtCostDiamond.text = Define.FLY_GIFT_COST.ToString();
+            // The rate shown is the constant FlyGiftTrigger starts. It is not read from the data.
+            m_TxtFlyGiftRate.text = string.Format("X{0}", Define.FYL_GIFT_RATE);
         }
         
         protected override void OnPanelHideComplete()

@@ -672,7 +672,7 @@ namespace SydaTia.Game
         }
         #endregion
 
-        public int shootCount = 150;
+        public int shootCount = Define.SHOOT_COUNT;
 
         /// <summary>
         /// Adds the seconds since the last check as shots, one per second; UpdateShootCount caps
@@ -697,7 +697,7 @@ namespace SydaTia.Game
                 return false;
             }
             shootCount += count;
-            shootCount = Mathf.Clamp(shootCount, 0, 150);
+            shootCount = Mathf.Clamp(shootCount, 0, Define.SHOOT_COUNT);
             TSingleton<EventSystem>.S.Send(EventID.UpdateShootCount);
             SetDataDirty();
 

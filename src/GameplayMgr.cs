@@ -74,7 +74,7 @@ namespace SydaTia.Game
 			UIMgr.S.OpenTopPanel(UIID.WorldUIPanel);
 			
 			//打点
-			DataAnalysisMgr.S.CustomEventDailySingle("StartGaming");
+			DataAnalysisMgr.S.CustomEventDailySingle(Define.START_GAME);
 			
 			InitAudio();
 			// The music, the closing of the logo panel and m_Inited all wait 0.3 seconds after

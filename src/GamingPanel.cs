@@ -133,7 +133,7 @@ namespace SydaTia.Game
                 // UpdateShootCount displays.
                 GameExtensions.PlayAd("FillBullectBtn", () =>
                 {
-                    DataClassHandler<GameData>.data.UpdateShootCount(150);
+                    DataClassHandler<GameData>.data.UpdateShootCount(Define.SHOOT_COUNT);
                 });
             });
             m_BtnTask.onClick.AddListener(() =>
@@ -281,8 +281,8 @@ namespace SydaTia.Game
             m_ImgShootCountFill.DOKill();
             // 1f forces float division. For example, 75 shots give a fill of 0.5. The refill
             // button appears at 30 or fewer shots.
-            m_ImgShootCountFill.DOFillAmount(1f * DataClassHandler<GameData>.data.shootCount / 150f, 0.1f);
-            m_TxtShootCount.text = string.Format("{0}/{1}", DataClassHandler<GameData>.data.shootCount, 150);
+            m_ImgShootCountFill.DOFillAmount(1f * DataClassHandler<GameData>.data.shootCount / Define.SHOOT_COUNT, 0.1f);
+            m_TxtShootCount.text = string.Format("{0}/{1}", DataClassHandler<GameData>.data.shootCount, Define.SHOOT_COUNT);
             m_BtnFillBullect.gameObject.SetActive(DataClassHandler<GameData>.data.shootCount <= 30);
         }
 

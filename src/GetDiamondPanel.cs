@@ -28,7 +28,7 @@ namespace SydaTia.Game
             // saved at once.
             GameExtensions.PlayAd("GetDiamondPanel", () =>
             {
-                TMonoSingleton<SpawnMgr>.S.CreateDiamond(Vector3.zero, 5, 5);
+                TMonoSingleton<SpawnMgr>.S.CreateDiamond(Vector3.zero, Define.REWARD_DIAMOND, Define.REWARD_DIAMOND);
                 DataClassHandler<GameData>.data.dailyDiamond--;
                 DataClassHandler<GameData>.Save();
                 UpdateBtnDes();
@@ -39,7 +39,7 @@ namespace SydaTia.Game
         {
             base.OnPanelOpen(args);
 
-            m_TxtReward.text = string.Format("+{0}", 5);
+            m_TxtReward.text = string.Format("+{0}", Define.REWARD_DIAMOND);
             UpdateBtnDes();
         }
 
@@ -47,7 +47,7 @@ namespace SydaTia.Game
         {
             // Shows the remaining daily uses out of 2, for example "1/2", and the ad button is
             // disabled once none are left.
-            m_BtnDes.text = string.Format("{0}/{1}", DataClassHandler<GameData>.data.dailyDiamond, 2);
+            m_BtnDes.text = string.Format("{0}/{1}", DataClassHandler<GameData>.data.dailyDiamond, Define.DAILY_DIAMOND_COUNT);
             m_BtnAd.interactable = DataClassHandler<GameData>.data.dailyDiamond > 0;
         }
 

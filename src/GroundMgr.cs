@@ -34,7 +34,7 @@ namespace SydaTia.Game
         /// World positions of the 25x25 grid, filled only on a ground load's first grass pass;
         /// LoadCar places the extra mower at cell [0,0].
         /// </summary>
-        private Vector3[,] m_GrassPos = new Vector3[25, 25];
+        private Vector3[,] m_GrassPos = new Vector3[Define.GRASS_WIDTH_COUNT, Define.GRASS_HEIGHT_COUNT];
         /// <summary>
         /// Keyed by exact world position, so lookups only hit when the Vector3 matches one produced
         /// in LoadGrass; an entry is overwritten, never removed, when a later ground puts grass at
@@ -202,14 +202,14 @@ namespace SydaTia.Game
             Vector3 size = m_CurGround.GetComponent<GroundBase>().topMesh.sharedMesh.bounds.size;
             // Cell width after a 0.4 margin on each side; e.g. a top mesh 10.8 wide gives (10.8 -
             // 0.8) / 25 = 0.4 per cell.
-            float oneSize = (size.x - 0.8f) / 25;
+            float oneSize = (size.x - 0.8f) / Define.GRASS_WIDTH_COUNT;
             // Centre of the first cell: the edge plus the margin plus half a cell, so the 25 cells
             // fill the width inside the margins.
             Vector3 startPos = new Vector3(-size.x / 2 + oneSize / 2 + 0.4f, 1f, -size.z / 2 + oneSize / 2 + 0.4f);
             bool needOther = true;
-            for (int i = 0; i < 25; i++)
+            for (int i = 0; i < Define.GRASS_WIDTH_COUNT; i++)
             {
-                for (int j = 0; j < 25; j++)
+                for (int j = 0; j < Define.GRASS_HEIGHT_COUNT; j++)
                 {
                     // Both axes step by the x-based cell width, so a non-square top mesh leaves
                     // the z layout unmatched to its depth.

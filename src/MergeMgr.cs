@@ -275,8 +275,8 @@ namespace SydaTia.Game
             List<GridInfo> lstAll = DataClassHandler<GameData>.data.gridInfo;
             for (int i = 0; i < lstAll.Count; i++)
             {
-                // Entries with type 1 never take part in auto-merge.
-                if(lstAll[i].type == 1)
+                // Entries in Shoot cells never take part in auto-merge.
+                if(lstAll[i].type == (int)GridType.Shoot)
                 {
                     continue;
                 }

@@ -43,7 +43,7 @@ namespace SydaTia.Game
         private void CostDiamond()
         {
             // Spending 5 diamonds pays triple, and only when the balance allows it.
-            if(PlayerInfoMgr.AddDiamond(-5))
+            if(PlayerInfoMgr.AddDiamond(-Define.OFF_COST_DIAMOND))
             {
                 GetReward(3);
             }
@@ -63,10 +63,10 @@ namespace SydaTia.Game
             base.OnPanelOpen(args);
 
             string time = args[0].ToString();
-            m_TxtCostDiamond.text = 5.ToString();
+            m_TxtCostDiamond.text = Define.OFF_COST_DIAMOND.ToString();
             // The collect button's state is set once at open and does not follow later balance
             // changes.
-            m_BtnCollect.interactable = PlayerInfoMgr.playerDiamond >= 5;
+            m_BtnCollect.interactable = PlayerInfoMgr.playerDiamond >= Define.OFF_COST_DIAMOND;
 
             long sec = GameExtensions.GetSecFromTimestamps(time);
 

@@ -40,8 +40,8 @@ namespace SydaTia.Game
         void ShakeValueChange(bool isOn)
         {
             // 1 means on and 0 means off. A missing key reads as 1, so vibration starts enabled.
-            PlayerPrefs.SetInt("Buzz_State", isOn ? 1 : 0);
-            m_TogShake.isOn = PlayerPrefs.GetInt("Buzz_State", 1) == 1;
+            PlayerPrefs.SetInt(Define.BUZZ_STATE, isOn ? 1 : 0);
+            m_TogShake.isOn = PlayerPrefs.GetInt(Define.BUZZ_STATE, 1) == 1;
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -50,7 +50,7 @@ namespace SydaTia.Game
             // Syncing on open fires the listeners only for values that differ, which rewrites the
             // same value.
             m_TogSound.isOn = TMonoSingleton<AudioMgr>.S.isSoundEnable;
-            m_TogShake.isOn = PlayerPrefs.GetInt("Buzz_State", 1) == 1;
+            m_TogShake.isOn = PlayerPrefs.GetInt(Define.BUZZ_STATE, 1) == 1;
         }
         protected override void OnPanelHideComplete()
         {

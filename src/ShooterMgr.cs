@@ -154,7 +154,7 @@ namespace SydaTia.Game
 
         private void TouchShoot() {
             // Fires at most once per 0.2 seconds and only once a model level is loaded.
-            if (m_TdPlane != null && m_TouchShootTime >= 0.2f) {
+            if (m_TdPlane != null && m_TouchShootTime >= Define.SHOOT_TIME_TOUCH) {
                 // Spends one shot; when none remain the touch ends and the refill panel opens
                 // instead.
                 if (Qarth.DataClassHandler<GameData>.data.UpdateShootCount(-1)) {
@@ -180,10 +180,10 @@ namespace SydaTia.Game
         private void Shoot(float deltaTime) {
             if (m_TdPlane != null) {
                 m_ShootTime += deltaTime;
-                if (m_ShootTime >= 0.9f) {
+                if (m_ShootTime >= Define.SHOOT_TIME_AUTO) {
                     // Subtracting keeps the leftover time, so a 1.0 second frame leaves 0.1 toward
                     // the next shot.
-                    m_ShootTime -= 0.9f;
+                    m_ShootTime -= Define.SHOOT_TIME_AUTO;
                     GrassBase grass = GroundMgr.S.GetRandomGrass();
                     // The interval is spent even when no grass is found, so no shot is queued for
                     // later.

@@ -8,7 +8,7 @@ using static Qarth.DataClassHandler<SydaTia.Game.GameData>;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Speed boost popup. Time is bought for 10 diamonds or earned free by watching an ad.
+    /// Speed boost popup. Time is bought for SPEED_UP_COST diamonds or earned free by watching an ad.
     /// </summary>
     public class SpeedUpPanel : AbstractAnimPanel
     {
@@ -32,9 +32,8 @@ namespace SydaTia.Game
         {
             if (!isFree)
             {
-                // Time is added only when the 10-diamond spend succeeds. This 10 must match the
-                // cost text and the button check.
-                if (PlayerInfoMgr.AddDiamond(-10))
+                // Time is added only when the diamond spend succeeds.
+                if (PlayerInfoMgr.AddDiamond(-Define.SPEED_UP_COST))
                 {
                     data.AddSpeedUpTime();
                 }
@@ -61,7 +60,7 @@ namespace SydaTia.Game
             // Diamond changes re-check whether the cost button can be afforded.
             this.RegisterEvent(EventID.OnDiamondAdd, OnDiamondAdd);
             UpdateSpeedUpTime(0);
-            m_TxtCost.text = 10.ToString();
+            m_TxtCost.text = Define.SPEED_UP_COST.ToString();
         }
 
         public void UpdateSpeedUpTime(int key, params object[] args)
@@ -84,7 +83,7 @@ namespace SydaTia.Game
             // mark.
             var state = data.GetSpeedUpLeftTime() <= 1650;
             m_BtnAd.interactable = state;
-            m_BtnCost.interactable = state && PlayerInfoMgr.playerDiamond >= 10;
+            m_BtnCost.interactable = state && PlayerInfoMgr.playerDiamond >= Define.SPEED_UP_COST;
         }
 
         protected override void OnPanelHideComplete()

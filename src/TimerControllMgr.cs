@@ -91,7 +91,7 @@ namespace SydaTia.Game
         private void CreateFreeBox(int count) {
             if (!m_FreeBox) {
                 m_FreeBoxCount++;
-                if (m_FreeBoxCount >= 10) {
+                if (m_FreeBoxCount >= Define.FREE_BOX_TIME) {
                     GridInfo grid = TSingleton<MergeMgr>.S.AddNewPlane(TDCannonBoxTable.GetRandomFreeLevel(), -1, GridType.Spwan, true);
                     if (grid != null) {
                         m_FreeBoxCount = 0;

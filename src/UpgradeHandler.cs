@@ -100,7 +100,7 @@ namespace SydaTia.Game
                         // once the counter reaches 80.
                         if (DataClassHandler<GameData>.data.grade >= 2 && TSingleton<TimerControllMgr>.S.AdBuyInterCount >= 80)
                         {
-                            AdDisplayer.Builder().SetPlacementID("MainInter").Show("BuyInter");
+                            AdDisplayer.Builder().SetPlacementID(Define.AD_PLACEMENT_INTER).Show("BuyInter");
                         }
                     }
                     break;

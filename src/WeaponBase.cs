@@ -31,7 +31,7 @@ namespace SydaTia.Game
             m_Dmg = dmg;
             // The y part is dropped so the throw stays level; the force is applied once per Init.
             Vector3 targetDir = new Vector3(dir.x, 0, dir.z);
-            m_Rig.AddForce(targetDir.normalized * 60);
+            m_Rig.AddForce(targetDir.normalized * Define.WEAPON_SPEED);
             m_IsInit = true;
             m_LockWeapon = false;
         }
@@ -51,7 +51,7 @@ namespace SydaTia.Game
             if (m_LockWeapon) { return; }
             if (m_IsInit)
             {
-                this.transform.Rotate(new Vector3(0, 720, 0) * Time.deltaTime, Space.World);
+                this.transform.Rotate(new Vector3(0, Define.WEAPON_ROTATE_SPEED, 0) * Time.deltaTime, Space.World);
                 // Past z 15 the blade has left the field and goes back to the pool.
                 if (this.transform.position.z > 15) { Recyle(); }
             }
