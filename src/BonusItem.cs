@@ -29,7 +29,7 @@ namespace SydaTia.Game
             gameObject.SetActive(true);
             // The reward is fixed when the bonus is shown: 600 times the current damage. For
             // example, damage 5 pays 3000.
-            m_Reward = TSingleton<MergeMgr>.S.GetDmg() * (BigInteger)600;
+            m_Reward = TSingleton<MergeMgr>.S.GetDmg() * 600;
             m_TxtBonus.text = BigIntToShortHelper.BigToShortString(m_Reward, string.Empty, BigIntToShortHelper.ShortType.ShortLine);
             m_IntTimerShow = TMonoSingleton<Timer>.S.Post2Scale((int count) =>
             {

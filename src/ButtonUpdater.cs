@@ -52,8 +52,7 @@ namespace SydaTia.Game
             {
                 // Passing true allows a non-public parameterless constructor; a type that is not a
                 // ButtonUpdater yields null from the cast.
-                object obj = Activator.CreateInstance(type, true);
-                return obj as ButtonUpdater;
+                return Activator.CreateInstance(type, true) as ButtonUpdater;
             }
             catch (Exception e)
             {

@@ -36,8 +36,7 @@ namespace SydaTia.Game
 		/// </summary>
 		void Init()
 		{
-			GameObject effHit=null;
-			effHit = m_Loader.LoadSync("Hit_Bomb0") as GameObject;
+			GameObject effHit = m_Loader.LoadSync("Hit_Bomb0") as GameObject;
 			GameObjectPoolMgr.S.AddPool("bomb0", effHit, 100, 10);
 			
 			effHit = m_Loader.LoadSync("Hit_Bomb1") as GameObject;

@@ -249,10 +249,7 @@ namespace SydaTia.Game
                 {
                     Vector3 pos = enermy.transform.position;
                     pos.y = Mathf.Max(this.transform.position.y + 1, pos.y);
-                    float y = pos.y;
-                    float n_y = y - this.transform.position.y;
-                    float x = pos.x;
-                    float angle = Mathf.Atan2(n_y, x - this.transform.position.x);
+                    float angle = Mathf.Atan2(pos.y - this.transform.position.y, pos.x - this.transform.position.x);
                     enermy.AddForce(new Vector3(Mathf.Cos(angle) * 150.0f / 1000.0f, Mathf.Sin(angle) * 150.0f / 1000.0f, 0));
                 }
             }
@@ -260,7 +257,6 @@ namespace SydaTia.Game
 
         void GenerateSubEnemies(int sizeId)
         {
-            float curLen = this.transform.localScale.x / 2;
             for (int i = 0; i < 2; i++)
             {
             }
@@ -320,8 +316,7 @@ namespace SydaTia.Game
 
         private long CalReward()
         {
-            long vL = 0;
-            return vL;
+            return 0;
         }
 
         /// <summary>

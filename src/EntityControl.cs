@@ -25,8 +25,7 @@ namespace SydaTia.Game
 
 		void Init()
 		{
-			GameObject entityPrefab = null;
-			entityPrefab = m_ResLoader.LoadSync(Define.SINGLR_TABLE) as GameObject;
+			GameObject entityPrefab = m_ResLoader.LoadSync(Define.SINGLR_TABLE) as GameObject;
 			GameObjectPoolMgr.S.AddPool(Define.SINGLR_TABLE, entityPrefab, 5, 3);
 		}
 

@@ -95,12 +95,11 @@ namespace SydaTia.Game
 		public void CheckDeviceAspect()
 		{
 			Log.e("hahaha");
-			var defaultAspect = 0.5622189f;
 			var defaultCamSize = 0.238340771f;
 			
 			// The size grows with the screen's height-to-width ratio; a 2:1 screen gives about
 			// 8.39.
-			gameplayCamera.orthographicSize = ((float) Screen.height / (float) Screen.width)/defaultCamSize;
+			gameplayCamera.orthographicSize = ((float) Screen.height / Screen.width)/defaultCamSize;
 		}
 
 		public void ResetCam()

@@ -112,7 +112,6 @@ namespace SydaTia.Game
 				var cas = new PointerEventData(ev);
 				cas.position = ges.position;
 				List<RaycastResult> hitGUIs = new List<RaycastResult>();
-				hitGUIs.Clear();
 				ev.RaycastAll(cas, hitGUIs);
 				for (int i = 0; i < hitGUIs.Count; i++)
 				{

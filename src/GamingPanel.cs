@@ -170,9 +170,7 @@ namespace SydaTia.Game
             TSingleton<MergeMgr>.S.InitPlanePool(m_PlanePrefab.gameObject);
 
             m_LoadGrid = true;
-            int m = 0;
             m_ItemSpawn = m_TransGridParentSpawn.GetComponentsInChildren<GridItem>();
-            m = m_ItemSpawn.Length;
 
             for (int i = 0; i < m_ItemSpawn.Length; i++)
             {
@@ -296,11 +294,6 @@ namespace SydaTia.Game
 
         void UpdateExp(int key, params object[] para)
         {
-            if (para != null && para.Length > 0)
-            {
-                bool change = (bool)para[0];
-            }
-
             // Fill is current over needed for the current grade. For example, 30 of 120 gives
             // 0.25.
             float rate = float.Parse(DataClassHandler<GameData>.data.currentExp) / float.Parse(TDLevelSubUpTable.GetData(DataClassHandler<GameData>.data.grade).needExp );

@@ -206,7 +206,6 @@ namespace SydaTia.Game
             // Centre of the first cell: the edge plus the margin plus half a cell, so the 25 cells
             // fill the width inside the margins.
             Vector3 startPos = new Vector3(-size.x / 2 + oneSize / 2 + 0.4f, 1f, -size.z / 2 + oneSize / 2 + 0.4f);
-            bool needOther = true;
             for (int i = 0; i < Define.GRASS_WIDTH_COUNT; i++)
             {
                 for (int j = 0; j < Define.GRASS_HEIGHT_COUNT; j++)
@@ -239,7 +238,6 @@ namespace SydaTia.Game
                     }
                     
                 }
-                needOther = !needOther;
             }
         }
 

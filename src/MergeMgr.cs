@@ -316,7 +316,7 @@ namespace SydaTia.Game
         public BigInteger GetFightValue()
         {
             List<GridInfo> lstAllInfo = DataClassHandler<GameData>.data.gridInfo;
-            BigInteger fireValue = (BigInteger)0;
+            BigInteger fireValue = 0;
             for (int i = 0; i < lstAllInfo.Count; i++)
             {
                 // fightValue is stored as text, parsed as a float and truncated toward zero to a

@@ -57,7 +57,7 @@ namespace SydaTia.Game
             {
                 // An empty box name marks the small free box, and only that kind clears the
                 // FreeBox flag when opened.
-                m_SmallBox = string.IsNullOrEmpty(boxName) ? true : false;
+                m_SmallBox = string.IsNullOrEmpty(boxName);
                 iconSprite = string.IsNullOrEmpty(boxName) ? "boxGift" : "boxGift2";
                 // The wobble loops until Open kills the tweens.
                 transform.DOPunchRotation(new Vector3(0,0,10), 1f, 4, 1f).SetLoops(-1);

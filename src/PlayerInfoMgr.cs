@@ -38,9 +38,9 @@ namespace SydaTia.Game
         /// </summary>
         public static bool AddCoins(BigInteger count)
         {
-            if (count < (BigInteger)0)
+            if (count < 0)
             {
-                if (playerCoins + count < (BigInteger)0)
+                if (playerCoins + count < 0)
                 {
                     return false;
                 }
@@ -53,7 +53,7 @@ namespace SydaTia.Game
                 m_Data.AddGoldCount(count);
             }
             // The event flag is true only for a strictly positive amount.
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinsAdd, count > (BigInteger)0);
+            TSingleton<EventSystem>.S.Send(EventID.OnCoinsAdd, count > 0);
             return true;
         }
 
@@ -80,9 +80,9 @@ namespace SydaTia.Game
 
         public static bool AddPiggyCoins(BigInteger count)
         {
-            if (count < (BigInteger)0)
+            if (count < 0)
             {
-                if (playerPiggyCoins + count < (BigInteger)0)
+                if (playerPiggyCoins + count < 0)
                 {
                     return false;
                 }
@@ -92,7 +92,7 @@ namespace SydaTia.Game
             {
                 m_Data.AddPiggyCoins(count);
             }
-            TSingleton<EventSystem>.S.Send(EventID.OnPiggyCoinsAdd, count > (BigInteger)0);
+            TSingleton<EventSystem>.S.Send(EventID.OnPiggyCoinsAdd, count > 0);
             return true;
         }
     }

@@ -78,8 +78,7 @@ namespace SydaTia.Game
 
             // Progress fraction goes through double, so very large values lose precision but stay
             // within 0..1.
-            var res = (double.Parse(current) / double.Parse(goal));
-            return (float)res;
+            return (float)(double.Parse(current) / double.Parse(goal));
         }
 
 

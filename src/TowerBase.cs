@@ -64,7 +64,6 @@ namespace SydaTia.Game
                 EnermyBase enermyTemp = all[i].GetComponent<EnermyBase>();
                 if (enermyTemp != null)
                 {
-                    Vector3 pos = enermyTemp.transform.position;
                     float dist = (enermyTemp.transform.position - this.transform.position).sqrMagnitude;
                     if (dist < currentDist)
                     {

@@ -46,7 +46,6 @@ namespace SydaTia.Game
                 PointerEventData pointerEventData = new PointerEventData(current);
                 pointerEventData.position = ges.position;
                 List<RaycastResult> list = new List<RaycastResult>();
-                list.Clear();
                 current.RaycastAll(pointerEventData, list);
                 for (int i = 0; i < list.Count; i++) {
                     if (list[i].gameObject.GetComponent<GridItem>()) {

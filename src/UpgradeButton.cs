@@ -145,7 +145,7 @@ namespace SydaTia.Game
             {
                 if (m_Handler.Info.m_ItemID == TDCannonUnlockTable.GetData(DataClassHandler<GameData>.data.maxPlaneLevel + 1).level_Buy_Cash - 1)
                 {
-                    buttonState = SydaTia.Game.ButtonState.Ad;
+                    buttonState = ButtonState.Ad;
                     UpdateUI();
                 }
             }
