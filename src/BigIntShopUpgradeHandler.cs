@@ -57,7 +57,7 @@ namespace SydaTia.Game
             }
         }
 
-        public override bool CheckBtnAvailiable()
+        public override bool CheckBtnAvailable()
         {
             // Available while the item level is below the table row count.
             return m_Info.GetItemLevel() < TDVipTable.count;

@@ -27,9 +27,9 @@ namespace SydaTia.Game
             // initPrice times priceRate to the power of the level, then times the global price
             // rate, all as integer fractions; for example, 100 * 1.5^2 = 225 before the global
             // rate.
-            string[] rateArr = GameExtensions.dicimalToFraction(Mathf.Pow(float.Parse(m_Info.GetData().priceRate, System.Globalization.CultureInfo.InvariantCulture), m_Info.GetItemLevel()));
-            string[] rateDenominateor = GameExtensions.dicimalToFraction(TSingleton<TowerMgr>.S.PriceRate);
-            m_Price = (new BigInteger(m_Info.GetData().initPrice) * int.Parse(rateArr[0]) / int.Parse(rateArr[1]) * int.Parse(rateDenominateor[0]) / int.Parse(rateDenominateor[1])).ToString();
+            string[] rateArr = GameExtensions.decimalToFraction(Mathf.Pow(float.Parse(m_Info.GetData().priceRate, System.Globalization.CultureInfo.InvariantCulture), m_Info.GetItemLevel()));
+            string[] priceRateFraction = GameExtensions.decimalToFraction(TSingleton<TowerMgr>.S.PriceRate);
+            m_Price = (new BigInteger(m_Info.GetData().initPrice) * int.Parse(rateArr[0]) / int.Parse(rateArr[1]) * int.Parse(priceRateFraction[0]) / int.Parse(priceRateFraction[1])).ToString();
         }
 
         public override void FireValueUpdateEvent()
@@ -45,10 +45,10 @@ namespace SydaTia.Game
         {
             // Single-use flag: it is cleared before the roll, so one purchase consumes it whether
             // or not the panel opens.
-            if (!TSingleton<TimerControllMgr>.S.FreeLevelUpAvaliable) { return; }
-            TSingleton<TimerControllMgr>.S.FreeLevelUpAvaliable = false;
-            int offect = DataClassHandler<GameData>.data.maxPlaneLevel - info.level;
-            TDFreeLevelUp lvUpData = TDFreeLevelUpTable.GetData(offect);
+            if (!TSingleton<TimerControllMgr>.S.FreeLevelUpAvailable) { return; }
+            TSingleton<TimerControllMgr>.S.FreeLevelUpAvailable = false;
+            int levelGap = DataClassHandler<GameData>.data.maxPlaneLevel - info.level;
+            TDFreeLevelUp lvUpData = TDFreeLevelUpTable.GetData(levelGap);
             // A level gap beyond the table falls back to its last row.
             if (lvUpData == null) { lvUpData = TDFreeLevelUpTable.GetData(TDFreeLevelUpTable.count - 1); }
             // Range(0,100) with a rate check gives a rate% chance, assuming an exclusive upper
@@ -60,7 +60,7 @@ namespace SydaTia.Game
             }
         }
 
-        public override bool CheckBtnAvailiable()
+        public override bool CheckBtnAvailable()
         {
             // Buying needs a free grid cell.
             return TSingleton<MergeMgr>.S.CheckGridEnough();

@@ -83,12 +83,12 @@ namespace SydaTia.Game
             }
         }
 
-        private void PlayAnimImg(CanvasGroup canvasGruop, Action callBack=null)
+        private void PlayAnimImg(CanvasGroup canvasGroup, Action callBack=null)
         {
-            canvasGruop.alpha = 0;
+            canvasGroup.alpha = 0;
             // Four yoyo loops of 0.6s fade in, out, in, out, so the banner ends invisible after
             // 2.4s before being deactivated.
-            canvasGruop.DOFade(1, 0.6f).SetLoops(4, LoopType.Yoyo).OnComplete(() =>
+            canvasGroup.DOFade(1, 0.6f).SetLoops(4, LoopType.Yoyo).OnComplete(() =>
             {
                 SetImgState(BossLevelState.None);
                 if(null!=callBack)

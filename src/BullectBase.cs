@@ -17,7 +17,7 @@ namespace SydaTia.Game
         float m_SpeedScale = 1;
 
 
-        Vector3 m_Directoion;
+        Vector3 m_Direction;
 
         Vector3 m_From = Vector3.zero;
 

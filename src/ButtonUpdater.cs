@@ -102,7 +102,7 @@ namespace SydaTia.Game
                     // Coin and diamond states need both enough currency and the handler's own
                     // availability check; the ad state is always pressable and the lock state
                     // never is.
-                    button.btnAction.interactable = PlayerInfoMgr.playerCoins >= handler.Price && handler.CheckBtnAvailiable();
+                    button.btnAction.interactable = PlayerInfoMgr.playerCoins >= handler.Price && handler.CheckBtnAvailable();
                     if (button.togCostCoin != null)
                     {
                         button.togCostCoin.isOn = true;
@@ -116,7 +116,7 @@ namespace SydaTia.Game
                     // buttons that can reach these states must have them assigned.
                     button.togCostDiamond.isOn = true;
                     button.m_TxtDiamond.text = handler.data.starPrice.ToString();
-                    button.btnAction.interactable = PlayerInfoMgr.playerDiamond >= handler.data.starPrice && handler.CheckBtnAvailiable();
+                    button.btnAction.interactable = PlayerInfoMgr.playerDiamond >= handler.data.starPrice && handler.CheckBtnAvailable();
                     button.btnAction.targetGraphic = button.togCostDiamond.transform.GetChild(0).GetComponent<Image>();
                     break;
                 case ButtonState.Ad:

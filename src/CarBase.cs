@@ -14,10 +14,10 @@ namespace SydaTia.Game
         bool m_IsInit;
 
         int m_GrassHeight;
-        int m_GrassWeight;
+        int m_GrassWidth;
 
         int m_NextGrassHeight;
-        int m_NextGrassWeight;
+        int m_NextGrassWidth;
 
         float m_Speed = 5;
 
@@ -27,15 +27,15 @@ namespace SydaTia.Game
         int m_NextGrassHeightDir = 1;
         int m_NextGrassWidthDir = 1;
 
-        List<GrassBase> m_RecyleGrass = new List<GrassBase>();
+        List<GrassBase> m_RecycleGrass = new List<GrassBase>();
         public void Init()
         {
             m_IsInit = true;
-            m_RecyleGrass.Clear();
+            m_RecycleGrass.Clear();
             m_NextGrassHeight = 0;
-            m_NextGrassWeight = 0;
+            m_NextGrassWidth = 0;
             m_GrassHeight = 0;
-            m_GrassWeight = 0;
+            m_GrassWidth = 0;
             m_GrassHeightDir = 1;
             m_GrassWidthDir = 1;
 
@@ -59,15 +59,15 @@ namespace SydaTia.Game
             }
             // Skips cells that aren't grass or that this cart already cut, scanning along the row
             // first.
-            while (!TMonoSingleton<GroundMgr>.S.PosIsGrass(TMonoSingleton<GroundMgr>.S.GrassPos[m_NextGrassHeight, m_NextGrassWeight])
-                || m_RecyleGrass.Contains(TMonoSingleton<GroundMgr>.S.GetGrassByPos(TMonoSingleton<GroundMgr>.S.GrassPos[m_NextGrassHeight, m_NextGrassWeight]))
+            while (!TMonoSingleton<GroundMgr>.S.PosIsGrass(TMonoSingleton<GroundMgr>.S.GrassPos[m_NextGrassHeight, m_NextGrassWidth])
+                || m_RecycleGrass.Contains(TMonoSingleton<GroundMgr>.S.GetGrassByPos(TMonoSingleton<GroundMgr>.S.GrassPos[m_NextGrassHeight, m_NextGrassWidth]))
             )
             {
                 //先修改横坐标
-                m_NextGrassWeight += m_NextGrassWidthDir;
+                m_NextGrassWidth += m_NextGrassWidthDir;
                 // At a row end, step one row and reverse; at the grid's top or bottom edge the row
                 // direction flips, so the sweep bounces back.
-                if (m_NextGrassWeight >= Define.GRASS_WIDTH_COUNT || m_NextGrassWeight < 0)
+                if (m_NextGrassWidth >= Define.GRASS_WIDTH_COUNT || m_NextGrassWidth < 0)
                 {
                     //修改高纵坐标
                     m_NextGrassHeight += m_NextGrassHeightDir;
@@ -85,18 +85,18 @@ namespace SydaTia.Game
                     // Rows walked upward start from column 0, downward rows from column 24.
                     if (m_NextGrassHeightDir > 0)
                     {
-                        m_NextGrassWeight = 0;
+                        m_NextGrassWidth = 0;
                         m_NextGrassWidthDir = 1;
                     }
                     else
                     {
-                        m_NextGrassWeight = Define.GRASS_WIDTH_COUNT - 1;
+                        m_NextGrassWidth = Define.GRASS_WIDTH_COUNT - 1;
                         m_NextGrassWidthDir = -1;
                     }
                 }
             }
 
-            Vector3 grassPos = TMonoSingleton<GroundMgr>.S.GrassPos[m_GrassHeight, m_GrassWeight];
+            Vector3 grassPos = TMonoSingleton<GroundMgr>.S.GrassPos[m_GrassHeight, m_GrassWidth];
             grassPos.y = transform.position.y;
 
             // Cutting runs before moving so speed reflects the grass under the cart this frame.
@@ -116,10 +116,10 @@ namespace SydaTia.Game
                 if (Vector3.Distance(grassPos, transform.position) < 0.1f)
                 {
                     transform.position = grassPos;
-                    m_GrassWeight = m_NextGrassWeight;
+                    m_GrassWidth = m_NextGrassWidth;
                 }
             }
-            grassPos = TMonoSingleton<GroundMgr>.S.GrassPos[m_GrassHeight, m_GrassWeight];
+            grassPos = TMonoSingleton<GroundMgr>.S.GrassPos[m_GrassHeight, m_GrassWidth];
             grassPos.y = transform.position.y;
             Vector3 dir = grassPos - transform.position;
             // LookRotation with a zero vector is skipped to avoid a bad rotation when already on
@@ -150,12 +150,12 @@ namespace SydaTia.Game
             for (int i = 0; i < colliders.Length; i++)
             {
                 GrassBase gr = colliders[i].transform.GetComponent<GrassBase>();
-                if (gr && !m_RecyleGrass.Contains(gr))
+                if (gr && !m_RecycleGrass.Contains(gr))
                 {
                     // Each tile is removed from the ground at once but only hit after a short
                     // delay.
                     TMonoSingleton<GroundMgr>.S.RemoveGrass(gr);
-                    m_RecyleGrass.Add(gr);
+                    m_RecycleGrass.Add(gr);
                     TSingleton<ObjectPool<CarCutTime>>.S.Allocate().SetGrass(gr);
                 }
             }
@@ -163,7 +163,7 @@ namespace SydaTia.Game
 
         public void ClearGrassLst()
         {
-            m_RecyleGrass.Clear();
+            m_RecycleGrass.Clear();
         }
     }
 }

@@ -68,7 +68,7 @@ namespace SydaTia.Game
             // of 1000 gives 0.25.
             float fillPercent = (float)(double.Parse(PlayerInfoMgr.playerPiggyCoins.ToString()) / double.Parse(maxPiggyCount.ToString()));
             m_FillPercent = fillPercent;
-            var fractionString = fillPercent.dicimalToFraction();
+            var fractionString = fillPercent.decimalToFraction();
             // The multiply happens before the divide, so integer precision is kept. Example: with
             // max 1000 and a fraction of "1" over "4", the reward is 1000*1/4 = 250.
             m_Reward = maxPiggyCount * int.Parse(fractionString[0]) / int.Parse(fractionString[1]);

@@ -47,11 +47,11 @@ namespace SydaTia.Game
             // Real-time timer, so the 1.5 s hover before flying isn't affected by time scale.
             TMonoSingleton<Timer>.S.Post2Really((int count) =>
             {
-                Recyle();
+                Recycle();
             }, 1.5f);
         }
 
-        void Recyle()
+        void Recycle()
         {
             m_Rig.useGravity = false;
             transform.DOScale(transform.localScale * 0.1f, 1f);

@@ -18,7 +18,7 @@ namespace SydaTia.Game
 		public const int GIFT_REWARD = 10000;
 		public const string LOTTERY_GUIDE = "ps_lottery_guide";
 		public const int ITEM_REFRESH_INTERVAL_TIME = 8;
-		public const string SINGLR_TABLE = "SingleTable";
+		public const string SINGLE_TABLE = "SingleTable";
 
 		public const string AD_PLACEMENT_REWARD = "MainReward";
 		public const string AD_PLACEMENT_INTER = "MainInter";
@@ -33,7 +33,7 @@ namespace SydaTia.Game
 		public const int GRID_SPAWN = 10;
 		public const int GRID_SHOOT = 5;
 
-		public static float[] OFFECT_POS = new float[] { -1f, -0.6f,0.6f,1f };
+		public static float[] OFFSET_POS = new float[] { -1f, -0.6f,0.6f,1f };
 		public static float[] ENERMY_SIZE = new float[] {  0.2f, 0.6f, 0.9f, 1.5f, 2f };
 		/// <summary>
 		/// Four counts, one fewer than the five entries in ENERMY_SIZE, so code indexing both with
@@ -43,8 +43,8 @@ namespace SydaTia.Game
 
 
 		public const int FLY_GIFT_COST = 30;
-		public const int FYL_GIFT_TIME = 45;
-		public const int FYL_GIFT_RATE = 5;
+		public const int FLY_GIFT_TIME = 45;
+		public const int FLY_GIFT_RATE = 5;
 		public const int REWARD_DIAMOND = 5;
 		public const int SPEED_UP_COST = 10;
 		public const int AUTOMERGE_COST = 10;

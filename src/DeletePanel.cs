@@ -24,7 +24,7 @@ namespace SydaTia.Game
             });
             m_BtnNo.onClick.AddListener(() =>
             {
-                m_Grid.SetPrefab(m_Grid.PlanlPrefab);
+                m_Grid.SetPrefab(m_Grid.PlanePrefab);
                 HideSelfWithAnim();
             });
         }

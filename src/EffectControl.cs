@@ -192,15 +192,15 @@ namespace SydaTia.Game
 	        eff.transform.SetParent(parent);
 	        eff.transform.localPosition = Vector3.zero;
 	        eff.transform.localScale = Vector3.one*scale;
-            var UiEffect=eff.AddMissingComponent<UIEffect>();
-	        UiEffect.targetUIElement = element;
+            var uiEffect=eff.AddMissingComponent<UIEffect>();
+	        uiEffect.targetUIElement = element;
 			// The sorting layer and order are set after the effect is registered, and the order of
 			// 50 draws the particles in front of UI at lower orders.
-			UiEffect.RegisterToUIManager();
-			UiEffect.useCustomOrderInLayer = true;
-			UiEffect.useCustomSortingLayerName = true;
-			UiEffect.customSortingLayerName = "UI";
-			UiEffect.customOrderInLayer = 50;
+			uiEffect.RegisterToUIManager();
+			uiEffect.useCustomOrderInLayer = true;
+			uiEffect.useCustomSortingLayerName = true;
+			uiEffect.customSortingLayerName = "UI";
+			uiEffect.customOrderInLayer = 50;
 			eff.GetComponent<ParticleSystem>().Play();
         }
 	}

@@ -178,11 +178,11 @@ namespace SydaTia.Game
                 for (int i = 0; i < m_ColliderEnermy.Count; i++)
                 {
                     if (!m_ColliderEnermy[i].gameObject.activeSelf) { m_ColliderEnermy.RemoveAt(i); continue; }
-                    Vector3 nextDir = m_ColliderEnermy[i].transform.position;
-                    if ((nextDir - this.transform.position).magnitude > 2) { m_ColliderEnermy.RemoveAt(i); continue; } // too far away
+                    Vector3 otherPos = m_ColliderEnermy[i].transform.position;
+                    if ((otherPos - this.transform.position).magnitude > 2) { m_ColliderEnermy.RemoveAt(i); continue; } // too far away
                     // A neighbour above that is not forced gets this enemy handed over to it, so
                     // the upper one does the avoiding and this one keeps falling.
-                    if (nextDir.y > this.transform.position.y)
+                    if (otherPos.y > this.transform.position.y)
                     {
                         if (!m_ColliderEnermy[i].m_ForceDirection)
                         {

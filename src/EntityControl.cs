@@ -25,8 +25,8 @@ namespace SydaTia.Game
 
 		void Init()
 		{
-			GameObject entityPrefab = m_ResLoader.LoadSync(Define.SINGLR_TABLE) as GameObject;
-			GameObjectPoolMgr.S.AddPool(Define.SINGLR_TABLE, entityPrefab, 5, 3);
+			GameObject entityPrefab = m_ResLoader.LoadSync(Define.SINGLE_TABLE) as GameObject;
+			GameObjectPoolMgr.S.AddPool(Define.SINGLE_TABLE, entityPrefab, 5, 3);
 		}
 
 		public GameObject GetObjByName(string name)

@@ -46,7 +46,7 @@ namespace SydaTia.Game
             base.OnPanelOpen(args);
             m_TxtCostDiamond.text = Define.FLY_GIFT_COST.ToString();
             // The rate shown is the constant FlyGiftTrigger starts. It is not read from the data.
-            m_TxtFlyGiftRate.text = string.Format("X{0}", Define.FYL_GIFT_RATE);
+            m_TxtFlyGiftRate.text = string.Format("X{0}", Define.FLY_GIFT_RATE);
         }
         
         protected override void OnPanelHideComplete()

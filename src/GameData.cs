@@ -141,7 +141,7 @@ namespace SydaTia.Game
             // is reached.
             if(maxPlaneLevel==0 && shooterLevel<0)
             {
-                ChangeShootLeve(maxPlaneLevel);
+                ChangeShootLevel(maxPlaneLevel);
             }
 
             if (level > maxPlaneLevel)
@@ -164,7 +164,7 @@ namespace SydaTia.Game
                     maxPlaneLevel = lstTowerPriceInfo.Count - 1;
                 }
 
-                ChangeShootLeve(maxPlaneLevel);
+                ChangeShootLevel(maxPlaneLevel);
             }
         }
 
@@ -284,7 +284,7 @@ namespace SydaTia.Game
             SetDataDirty();
         }
 
-        public void AddDiamont(int count)
+        public void AddDiamond(int count)
         {
             if (count > 0)
             {
@@ -411,17 +411,17 @@ namespace SydaTia.Game
                 return;
             }
             m_CurrentExpBigInter += expCount;
-            BigInteger needExoCount = new BigInteger(TDLevelSubUpTable.GetData(grade).needExp);
-            if (m_CurrentExpBigInter >= needExoCount)
+            BigInteger needExpCount = new BigInteger(TDLevelSubUpTable.GetData(grade).needExp);
+            if (m_CurrentExpBigInter >= needExpCount)
             {
-                m_CurrentExpBigInter = needExoCount;
+                m_CurrentExpBigInter = needExpCount;
                 isAddExp = false;
                 currentExp = m_CurrentExpBigInter.ToString();
                 TMonoSingleton<UIMgr>.S.OpenPanel(UIID.UnlockGrassPanel);
             }
             currentExp = m_CurrentExpBigInter.ToString();
-            TSingleton<EventSystem>.S.Send(EventID.UpdateExp, m_CurrentExpBigInter >= needExoCount);
-            TSingleton<EventSystem>.S.Send(EventID.UpdateExpGuide, m_CurrentExpBigInter >= needExoCount);
+            TSingleton<EventSystem>.S.Send(EventID.UpdateExp, m_CurrentExpBigInter >= needExpCount);
+            TSingleton<EventSystem>.S.Send(EventID.UpdateExpGuide, m_CurrentExpBigInter >= needExpCount);
             SetDataDirty();
         }
 
@@ -432,10 +432,10 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Reward rate is FYL_GIFT_RATE (5) for FYL_GIFT_TIME (45) seconds after the fly gift
+        /// Reward rate is FLY_GIFT_RATE (5) for FLY_GIFT_TIME (45) seconds after the fly gift
         /// triggers, and 1 otherwise.
         /// </summary>
-        public void FylGiftChecker()
+        public void FlyGiftChecker()
         {
             if (string.IsNullOrEmpty(flyGiftTime))
             {
@@ -444,13 +444,13 @@ namespace SydaTia.Game
             else
             {
                 long sec = flyGiftTime.GetSecFromTimestamps();
-                if (sec > Define.FYL_GIFT_TIME)
+                if (sec > Define.FLY_GIFT_TIME)
                 {
                     m_RateReward = 1;
                 }
                 else
                 {
-                    m_RateReward = Define.FYL_GIFT_RATE;
+                    m_RateReward = Define.FLY_GIFT_RATE;
                 }
             }
         }
@@ -661,7 +661,7 @@ namespace SydaTia.Game
 
         public int shooterLevel = -1;
 
-        public void ChangeShootLeve(int id)
+        public void ChangeShootLevel(int id)
         {
             if (shooterLevel != id)
             {

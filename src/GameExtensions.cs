@@ -78,7 +78,7 @@ namespace SydaTia.Game
         /// <summary>
         /// A float as a reduced fraction to four decimals: 1.5 gives {"3", "2"}.
         /// </summary>
-        public static string[] dicimalToFraction(this float value)
+        public static string[] decimalToFraction(this float value)
         {
             long denominator = 10000;
             long numerator = (long)Math.Round(value * denominator);

@@ -143,39 +143,38 @@ namespace SydaTia.Game
 		
 		protected void InitGamePool()
 		{
-			GameObject effHit=null ;
-			effHit = m_Loader.LoadSync("Enermy") as GameObject;
-			GameObjectPoolMgr.S.AddPool("Enermy", effHit, -1, 10);
-			effHit = m_Loader.LoadSync("Bullect") as GameObject;
-			GameObjectPoolMgr.S.AddPool("Bullect", effHit, -1, 4);
+			GameObject prefab = m_Loader.LoadSync("Enermy") as GameObject;
+			GameObjectPoolMgr.S.AddPool("Enermy", prefab, -1, 10);
+			prefab = m_Loader.LoadSync("Bullect") as GameObject;
+			GameObjectPoolMgr.S.AddPool("Bullect", prefab, -1, 4);
 			
-			effHit = m_Loader.LoadSync("FlyCoins") as GameObject;
-			GameObjectPoolMgr.S.AddPool("FlyCoins", effHit, 50, 4);
+			prefab = m_Loader.LoadSync("FlyCoins") as GameObject;
+			GameObjectPoolMgr.S.AddPool("FlyCoins", prefab, 50, 4);
 			
-			effHit = m_Loader.LoadSync("FlyDiamond") as GameObject;
-			GameObjectPoolMgr.S.AddPool("FlyDiamond", effHit, 5, 1);
+			prefab = m_Loader.LoadSync("FlyDiamond") as GameObject;
+			GameObjectPoolMgr.S.AddPool("FlyDiamond", prefab, 5, 1);
 			
-			effHit = m_Loader.LoadSync("Grass0") as GameObject;
-			GameObjectPoolMgr.S.AddPool("Grass0", effHit, -1, 5);
-			effHit = m_Loader.LoadSync("Shooter0") as GameObject;
-			GameObjectPoolMgr.S.AddPool("Shooter0", effHit, -1, 5);
+			prefab = m_Loader.LoadSync("Grass0") as GameObject;
+			GameObjectPoolMgr.S.AddPool("Grass0", prefab, -1, 5);
+			prefab = m_Loader.LoadSync("Shooter0") as GameObject;
+			GameObjectPoolMgr.S.AddPool("Shooter0", prefab, -1, 5);
 			
-			effHit = m_Loader.LoadSync("BoxSurprise") as GameObject;
-			GameObjectPoolMgr.S.AddPool("BoxSurprise", effHit, 2, 1);
-			effHit = m_Loader.LoadSync("CoinDrop") as GameObject;
-			GameObjectPoolMgr.S.AddPool("CoinDrop", effHit, -1, 1);
+			prefab = m_Loader.LoadSync("BoxSurprise") as GameObject;
+			GameObjectPoolMgr.S.AddPool("BoxSurprise", prefab, 2, 1);
+			prefab = m_Loader.LoadSync("CoinDrop") as GameObject;
+			GameObjectPoolMgr.S.AddPool("CoinDrop", prefab, -1, 1);
 			
 			for (int i = 0; i < 9; i++)
 			{
 				// Loads Weapon00 to Weapon08; PadLeft gives the two-digit names.
-				effHit = m_Loader.LoadSync("Weapon"+i.ToString().PadLeft(2,'0')) as GameObject;
-				GameObjectPoolMgr.S.AddPool("Weapon"+i.ToString().PadLeft(2,'0'), effHit, -1, 5);
+				prefab = m_Loader.LoadSync("Weapon"+i.ToString().PadLeft(2,'0')) as GameObject;
+				GameObjectPoolMgr.S.AddPool("Weapon"+i.ToString().PadLeft(2,'0'), prefab, -1, 5);
 			}
 			
 			for (int i = 0; i < TDLevelSubUpTable.count; i++)
 			{
-				effHit = m_Loader.LoadSync(TDLevelSubUpTable.dataList[i].grassName) as GameObject;
-				GameObjectPoolMgr.S.AddPool(TDLevelSubUpTable.dataList[i].grassName, effHit, -1, 5);
+				prefab = m_Loader.LoadSync(TDLevelSubUpTable.dataList[i].grassName) as GameObject;
+				GameObjectPoolMgr.S.AddPool(TDLevelSubUpTable.dataList[i].grassName, prefab, -1, 5);
 			}
 			
 			EffectControl.S.InitEffectControl(m_Loader);
@@ -201,8 +200,8 @@ namespace SydaTia.Game
 		/// </summary>
 		void OnGamePauseChange(int key,params object[] args)
 		{
-			var b = (bool) args[0];
-			if (!b)
+			var isPaused = (bool) args[0];
+			if (!isPaused)
 			{
 				Log.i("Game Unpause.");
 				CheckTimeReward(true);
@@ -211,8 +210,8 @@ namespace SydaTia.Game
 
 		void OnGameFocusChange(int key, params object[] args)
 		{
-			var b = (bool) args[0];
-			if (b)
+			var hasFocus = (bool) args[0];
+			if (hasFocus)
 			{
 				return;
 			}
@@ -243,13 +242,13 @@ namespace SydaTia.Game
 					// If the stored time does not parse, lastLogin becomes 0 and not the current
 					// time, because TryParse sets its output to 0 on failure.
 					long.TryParse(lastTime, out lastLogin);
-					var anotherTime = startTime.AddMilliseconds(lastLogin);
+					var lastPlayTime = startTime.AddMilliseconds(lastLogin);
 
-					var offH = (int)(System.DateTime.UtcNow - anotherTime).TotalMinutes;
-					Log.i(offH);
+					var offMinutes = (int)(System.DateTime.UtcNow - lastPlayTime).TotalMinutes;
+					Log.i(offMinutes);
 					// The offline panel needs more than one minute away, damage above zero, and
 					// either guide 1 finished or a grade above zero.
-					if (offH > 1)
+					if (offMinutes > 1)
 					{
 						if (TSingleton<MergeMgr>.S.GetDmg() > 0)
 						{
@@ -260,7 +259,7 @@ namespace SydaTia.Game
 						}
 						if(isPauseCheck)
 							PlayOffTimeInter();
-						Log.i("from last time played: " + offH);
+						Log.i("from last time played: " + offMinutes);
 					}
 				}
 			}

@@ -201,7 +201,7 @@ namespace SydaTia.Game
             RegisterEvent(EventID.UpdateBoxCount, UpdateBoxCount);
 
             RegisterEvent(EventID.UpgradeGroundRate, UpgradeGroundRate);
-            RegisterEvent(EventID.MoveTowerGuide, MoveTowerGudie);
+            RegisterEvent(EventID.MoveTowerGuide, MoveTowerGuide);
 
             RegisterEvent(EventID.OnTaskEventTrigger, OnTaskEventTrigger);
             RegisterEvent(EventID.TaskStateChanged, TaskStateChanged);
@@ -253,7 +253,7 @@ namespace SydaTia.Game
             }
         }
 
-        void MoveTowerGudie(int key, params object[] para)
+        void MoveTowerGuide(int key, params object[] para)
         {
             // The guide opens until the "SliderGuide" preference becomes nonzero. After that, any
             // open guide panel is closed.
@@ -397,7 +397,7 @@ namespace SydaTia.Game
             {
                 for (int i = 0; i < m_ItemSpawn.Length; i++)
                 {
-                    if (m_ItemSpawn[i].PlanlPrefab != null)
+                    if (m_ItemSpawn[i].PlanePrefab != null)
                     {
                         return m_ItemSpawn[i].rectTransform();
                     }
@@ -407,7 +407,7 @@ namespace SydaTia.Game
             {
                 for (int i = m_ItemSpawn.Length - 1; i >= 0; i--)
                 {
-                    if (m_ItemSpawn[i].PlanlPrefab != null)
+                    if (m_ItemSpawn[i].PlanePrefab != null)
                     {
                         return m_ItemSpawn[i].rectTransform();
                     }

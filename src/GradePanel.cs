@@ -65,10 +65,10 @@ namespace SydaTia.Game
 
             // Progress is current exp over needed exp, both stored as strings: "120" over "100"
             // gives 1.2, and 1 or more shows the up button.
-            float process = float.Parse(DataClassHandler<GameData>.data.currentExp) / float.Parse(TDGradeTable.GetData(DataClassHandler<GameData>.data.grade).needExp);
+            float progress = float.Parse(DataClassHandler<GameData>.data.currentExp) / float.Parse(TDGradeTable.GetData(DataClassHandler<GameData>.data.grade).needExp);
 
             m_BtnLow.gameObject.SetActive(DataClassHandler<GameData>.data.grade > 0);
-            m_BtnUp.gameObject.SetActive(process >= 1);
+            m_BtnUp.gameObject.SetActive(progress >= 1);
             UpdateTxtColor();
         }
 

@@ -41,7 +41,7 @@ namespace SydaTia.Game
         public BigInteger Hit(BigInteger hitValue)
         {
             if (IsDie()) { return new BigInteger(0);}
-            if (hitValue <= 0) { m_Hp = 0; GetReward(); Recyle(); return new BigInteger(0); }
+            if (hitValue <= 0) { m_Hp = 0; GetReward(); Recycle(); return new BigInteger(0); }
 
             BigInteger costValue = m_Hp;
             m_Hp -= hitValue;
@@ -53,7 +53,7 @@ namespace SydaTia.Game
             else
             {
                 GetReward();
-                Recyle();
+                Recycle();
                 return costValue;
             }
         }
@@ -64,11 +64,11 @@ namespace SydaTia.Game
             
             // The float rate is turned into a fraction so it can scale a BigInteger; for example,
             // 0.5 gives 1/2, and reward 100 times RewardRate 2 gives 100 coins.
-            string[] rateDenominateor = GameExtensions.dicimalToFraction(TMonoSingleton<GroundMgr>.S.GroundRewardRate);
-            TMonoSingleton<SpawnMgr>.S.CreateCoins(transform.position, 1, m_Reward * TMonoSingleton<GroundMgr>.S.RewardRate * int.Parse(rateDenominateor[0]) / int.Parse(rateDenominateor[1]), CoinType.Coin);
+            string[] rateFraction = GameExtensions.decimalToFraction(TMonoSingleton<GroundMgr>.S.GroundRewardRate);
+            TMonoSingleton<SpawnMgr>.S.CreateCoins(transform.position, 1, m_Reward * TMonoSingleton<GroundMgr>.S.RewardRate * int.Parse(rateFraction[0]) / int.Parse(rateFraction[1]), CoinType.Coin);
         }
 
-        private void Recyle()
+        private void Recycle()
         {
             TMonoSingleton<SpawnMgr>.S.FreeDiamondCheck(transform.position);
             TMonoSingleton<SoundTimeMgr>.S.PlayGrassSound();

@@ -31,9 +31,9 @@ namespace SydaTia.Game
         /// Callbacks accumulate with each call, so registering the same one twice runs it twice on
         /// every update.
         /// </summary>
-        public void RegistAction(System.Action cutomUpdateInfo)
+        public void RegistAction(System.Action customUpdateInfo)
         {
-            m_UpdateInfo += cutomUpdateInfo;
+            m_UpdateInfo += customUpdateInfo;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SydaTia.Game
     {
         private GridType m_Type;
         private int m_Id;
-        private PlanePrefab m_PanelPrefab;
+        private PlanePrefab m_PlanePrefab;
         private bool m_IsLock;
 
         private bool m_IsBox;
@@ -62,16 +62,16 @@ namespace SydaTia.Game
         {
             get
             {
-                if (m_PanelPrefab == null) return null;
-                return m_PanelPrefab.Info;
+                if (m_PlanePrefab == null) return null;
+                return m_PlanePrefab.Info;
             }
         }
 
-        public PlanePrefab PlanlPrefab
+        public PlanePrefab PlanePrefab
         {
             get
             {
-                return m_PanelPrefab;
+                return m_PlanePrefab;
             }
         }
         public int Id
@@ -116,7 +116,7 @@ namespace SydaTia.Game
 
             if (prefab == null)
             {
-                m_PanelPrefab = null;
+                m_PlanePrefab = null;
                 return;
             }
             else
@@ -124,26 +124,26 @@ namespace SydaTia.Game
                 TMonoSingleton<AudioMgr>.S.PlaySound("place");
             }
 
-            m_PanelPrefab = prefab;
-            m_PanelPrefab.Info.SetGrid(m_Id, (int)m_Type);
-            m_PanelPrefab.transform.parent = transform;
-            m_PanelPrefab.transform.localEulerAngles = Vector3.zero;
-            m_PanelPrefab.transform.localScale = Vector3.zero;
+            m_PlanePrefab = prefab;
+            m_PlanePrefab.Info.SetGrid(m_Id, (int)m_Type);
+            m_PlanePrefab.transform.parent = transform;
+            m_PlanePrefab.transform.localEulerAngles = Vector3.zero;
+            m_PlanePrefab.transform.localScale = Vector3.zero;
             if (isBox)
             {
-                m_PanelPrefab.transform.localScale = Vector3.one;
+                m_PlanePrefab.transform.localScale = Vector3.one;
                 // Boxes drop in from 2000 units above over 0.4s. Other units grow from zero scale
                 // over 0.3s.
-                m_PanelPrefab.transform.localPosition = new Vector3(0, 2000, 0);
-                m_PanelPrefab.transform.DOLocalMoveY(0, 0.4f).OnComplete(() =>
+                m_PlanePrefab.transform.localPosition = new Vector3(0, 2000, 0);
+                m_PlanePrefab.transform.DOLocalMoveY(0, 0.4f).OnComplete(() =>
                 {
                     m_IsLock = false;
                 });
             }
             else
             {
-                m_PanelPrefab.transform.localPosition = Vector3.zero;
-                m_PanelPrefab.transform.DOScale(Vector3.one, 0.3f).OnComplete(() =>
+                m_PlanePrefab.transform.localPosition = Vector3.zero;
+                m_PlanePrefab.transform.DOScale(Vector3.one, 0.3f).OnComplete(() =>
                 {
                     m_IsLock = false;
                     // After a double-tap placement, the merge flag is reset only once the scale
@@ -162,9 +162,9 @@ namespace SydaTia.Game
             // list. Null adds the slot to that list, so the list mirrors occupancy.
             if (info != null)
             {
-                m_PanelPrefab = TSingleton<MergeMgr>.S.GetNewPrefab();
-                m_PanelPrefab.SetData(info, isBox, boxName);
-                SetPrefab(m_PanelPrefab, isBox, isDoubleTap);
+                m_PlanePrefab = TSingleton<MergeMgr>.S.GetNewPrefab();
+                m_PlanePrefab.SetData(info, isBox, boxName);
+                SetPrefab(m_PlanePrefab, isBox, isDoubleTap);
                 TSingleton<MergeMgr>.S.RemoveEmptyGrid(this);
             }
             else

@@ -53,7 +53,7 @@ namespace SydaTia.Game
             return m_PoolPlaneObj.Allocate().GetComponent<PlanePrefab>();
         }
 
-        public void RecylePrefab(PlanePrefab obj)
+        public void RecyclePrefab(PlanePrefab obj)
         {
             m_PoolPlaneObj.Recycle(obj.gameObject);
         }
@@ -184,11 +184,11 @@ namespace SydaTia.Game
             // Both cells are locked during the tweens so auto-merge and double-tap skip them.
             move.IsLock = true;
             target.IsLock = true;
-            move.PlanlPrefab.transform.DOMove(target.PlanlPrefab.transform.position, 0.1f).OnComplete(() =>
+            move.PlanePrefab.transform.DOMove(target.PlanePrefab.transform.position, 0.1f).OnComplete(() =>
             {
                 // The move and target tweens run together; the offsets rely on the prefabs'
                 // current local positions when the sequence is built.
-                DOTween.Sequence().Append(move.PlanlPrefab.transform.DOMove(target.PlanlPrefab.transform.position, 0.1f)).Join(target.PlanlPrefab.transform.DOLocalMove(target.PlanlPrefab.transform.localPosition + new Vector3(60, 0, 0), 0.15f).SetLoops(2, LoopType.Yoyo)).Join(move.PlanlPrefab.transform.DOLocalMove(move.PlanlPrefab.transform.localPosition + new Vector3(-60, 0, 0), 0.15f).SetLoops(2, LoopType.Yoyo)).OnComplete(() =>
+                DOTween.Sequence().Append(move.PlanePrefab.transform.DOMove(target.PlanePrefab.transform.position, 0.1f)).Join(target.PlanePrefab.transform.DOLocalMove(target.PlanePrefab.transform.localPosition + new Vector3(60, 0, 0), 0.15f).SetLoops(2, LoopType.Yoyo)).Join(move.PlanePrefab.transform.DOLocalMove(move.PlanePrefab.transform.localPosition + new Vector3(-60, 0, 0), 0.15f).SetLoops(2, LoopType.Yoyo)).OnComplete(() =>
                  {
                      // Read before RemoveGridInfo runs on move.Info.
                      int targetLevel = move.Info.level + 1;
@@ -196,8 +196,8 @@ namespace SydaTia.Game
 
                      DataClassHandler<GameData>.data.RemoveGridInfo(move.Info);
                      DataClassHandler<GameData>.data.RemoveGridInfo(target.Info);
-                     RecylePrefab(move.PlanlPrefab);
-                     RecylePrefab(target.PlanlPrefab);
+                     RecyclePrefab(move.PlanePrefab);
+                     RecyclePrefab(target.PlanePrefab);
                      move.SetPrefab(null);
                      target.SetPrefab(null);
                      // Only the moved cell is freed; the target is refilled directly by id with
@@ -214,7 +214,7 @@ namespace SydaTia.Game
 
         public void DeletePlane(GridItem move)
         {
-            RecylePrefab(move.PlanlPrefab);
+            RecyclePrefab(move.PlanePrefab);
 
             DataClassHandler<GameData>.data.RemoveGridInfo(move.Info);
             move.SetPrefab(null);
@@ -226,17 +226,17 @@ namespace SydaTia.Game
             // A box cell never swaps; the dragged plane returns to its own cell.
             if (target.IsBox)
             {
-                move.SetPrefab(move.PlanlPrefab);
+                move.SetPrefab(move.PlanePrefab);
                 return;
             }
-            var temp = target.PlanlPrefab;
-            target.SetPrefab(move.PlanlPrefab);
+            var temp = target.PlanePrefab;
+            target.SetPrefab(move.PlanePrefab);
             move.SetPrefab(temp);
             TMonoSingleton<AudioMgr>.S.PlaySound("put_down_2");
             // The target now holds a plane; the source becomes empty only if the target held
             // nothing.
             RemoveEmptyGrid(target);
-            if (move.PlanlPrefab == null)
+            if (move.PlanePrefab == null)
             {
                 AddEmptyGrid(move);
             }
@@ -338,7 +338,7 @@ namespace SydaTia.Game
 
         public void DoubleTapMerge(GridItem item)
         {
-            if (item == null || item.IsBox || item.PlanlPrefab == null || item.IsMerge)
+            if (item == null || item.IsBox || item.PlanePrefab == null || item.IsMerge)
             {
                 return;
             }
@@ -357,7 +357,7 @@ namespace SydaTia.Game
             List<GridInfo> lstAll = DataClassHandler<GameData>.data.gridInfo;
             for (int i = 0; i < lstAll.Count; i++)
             {
-                if (lstAll[i].id != item.Id && lstAll[i].level == item.PlanlPrefab.Info.level)
+                if (lstAll[i].id != item.Id && lstAll[i].level == item.PlanePrefab.Info.level)
                 {
                     if (m_DicAllGridItem[lstAll[i].id].IsBox || m_DicAllGridItem[lstAll[i].id].IsLock)
                     {

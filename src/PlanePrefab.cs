@@ -39,14 +39,14 @@ namespace SydaTia.Game
             // level label.
             m_Info.RegistAction(() =>
             {
-                m_Icon.sprite = GetIconName(DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(info.level).data.icon);
+                m_Icon.sprite = GetIconSprite(DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(info.level).data.icon);
                 m_Icon.SetNativeSize();
                 m_TxtLevel.text = (m_Info.level + 1).ToString();
             });
 
             transform.localEulerAngles = Vector3.zero;
 
-            string iconSprite = string.Empty;
+            string iconName = string.Empty;
 
             // The level is shown one-based, so level 0 displays "1".
             m_TxtLevel.text = (m_Info.level + 1).ToString();
@@ -58,7 +58,7 @@ namespace SydaTia.Game
                 // An empty box name marks the small free box, and only that kind clears the
                 // FreeBox flag when opened.
                 m_SmallBox = string.IsNullOrEmpty(boxName);
-                iconSprite = string.IsNullOrEmpty(boxName) ? "boxGift" : "boxGift2";
+                iconName = string.IsNullOrEmpty(boxName) ? "boxGift" : "boxGift2";
                 // The wobble loops until Open kills the tweens.
                 transform.DOPunchRotation(new Vector3(0,0,10), 1f, 4, 1f).SetLoops(-1);
 
@@ -72,10 +72,10 @@ namespace SydaTia.Game
             }
             else
             {
-                iconSprite = DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(info.level).data.icon;
+                iconName = DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(info.level).data.icon;
             }
 
-            m_Icon.sprite = GetIconName(iconSprite);
+            m_Icon.sprite = GetIconSprite(iconName);
             m_Icon.SetNativeSize();
         }
 
@@ -92,9 +92,9 @@ namespace SydaTia.Game
             transform.DOKill(false);
             transform.localEulerAngles = Vector3.zero;
 
-            string iconSprite = DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(m_Info.level).data.icon;
+            string iconName = DataClassHandler<GameData>.data.GetPlaneHandlerByLevel(m_Info.level).data.icon;
 
-            m_Icon.sprite = GetIconName(iconSprite);
+            m_Icon.sprite = GetIconSprite(iconName);
             m_Icon.SetNativeSize();
 
             TSingleton<MergeMgr>.S.SetGridBoxState(m_Info.id, false);
@@ -130,7 +130,7 @@ namespace SydaTia.Game
             }
         }
 
-        private Sprite GetIconName(string name)
+        private Sprite GetIconSprite(string name)
         {
             Sprite sprite =  TMonoSingleton<GameplayMgr>.S.ResLoader.LoadSync(name) as Sprite;
 

@@ -44,7 +44,7 @@ namespace SydaTia.Game
 			m_ImgPlaneIcon.SetNativeSize();
 			if (m_Handler.Info.m_ItemID <= data.maxPlaneLevel)
 			{
-				float fillSpeed = TDPlaneTable.GetSpeedRercent(m_Handler.Info.m_ItemID);
+				float fillSpeed = TDPlaneTable.GetSpeedPercent(m_Handler.Info.m_ItemID);
 				float fillPower = TDPlaneTable.GetPowerPercent(m_Handler.Info.m_ItemID);
 				m_ImgFillSpeed.fillAmount = fillSpeed;
 				m_ImfFillPower.fillAmount = fillPower;

@@ -105,7 +105,7 @@ namespace SydaTia.Game
             if (m_ObjCurrentModel) {
                 TMonoSingleton<GameObjectPoolMgr>.S.Recycle(m_ObjCurrentModel);
             }
-            m_ObjCurrentModel = AllocateWepon();
+            m_ObjCurrentModel = AllocateWeapon();
             m_ObjCurrentModel.GetComponent<WeaponBase>().LockWeapon();
         }
 
@@ -113,7 +113,7 @@ namespace SydaTia.Game
         /// Every fired weapon and the display model come from the pool with the same parent, scale
         /// and texture of the current level.
         /// </summary>
-        private GameObject AllocateWepon() {
+        private GameObject AllocateWeapon() {
             GameObject objWeapon = TMonoSingleton<GameObjectPoolMgr>.S.Allocate(m_TdPlane.prefabName);
             objWeapon.transform.parent = m_Shooter;
             objWeapon.transform.localPosition = Vector3.zero;
@@ -159,9 +159,9 @@ namespace SydaTia.Game
                 // instead.
                 if (Qarth.DataClassHandler<GameData>.data.UpdateShootCount(-1)) {
                     m_TouchShootTime = 0f;
-                    GameObject objWeapon = AllocateWepon();
-                    Vector3 homingLocation = m_HitPoint - objWeapon.transform.position;
-                    objWeapon.GetComponent<WeaponBase>().Init(new BigInteger(m_TdPlane.weaponDmg), homingLocation);
+                    GameObject objWeapon = AllocateWeapon();
+                    Vector3 homingDirection = m_HitPoint - objWeapon.transform.position;
+                    objWeapon.GetComponent<WeaponBase>().Init(new BigInteger(m_TdPlane.weaponDmg), homingDirection);
                     TMonoSingleton<AudioMgr>.S.PlaySound("WeaponFly");
                     TMonoSingleton<EffectControl>.S.PlayEff(m_HitPoint, "TapEffect");
                     //Tower Guide
@@ -189,7 +189,7 @@ namespace SydaTia.Game
                     // later.
                     if (grass == null)
                         return;
-                    GameObject objWeapon = AllocateWepon();
+                    GameObject objWeapon = AllocateWeapon();
                     Vector3 homingDirection = grass.transform.position - objWeapon.transform.position;
                     objWeapon.GetComponent<WeaponBase>().Init(new BigInteger(m_TdPlane.weaponDmg), homingDirection);
                     TMonoSingleton<AudioMgr>.S.PlaySound("WeaponFly");

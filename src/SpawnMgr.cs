@@ -9,7 +9,7 @@ namespace SydaTia.Game
     public class SpawnMgr : TMonoSingleton<SpawnMgr>
     {
         private float m_MaxPosX;
-        private float m_MaxPoxY;
+        private float m_MaxPosY;
         private bool m_StartCreateEnermy;
 
         private Vector3 m_FlyCoinTarget;
@@ -50,7 +50,7 @@ namespace SydaTia.Game
             base.OnSingletonInit();
             TSingleton<EventSystem>.S.Register<EventID>(EventID.UpdateGrade, UpdateGrade);
             m_MaxPosX = GameCamMgr.S.ScreenWidth / 2f;
-            m_MaxPoxY = GameCamMgr.S.ScreenHeight / 2f;
+            m_MaxPosY = GameCamMgr.S.ScreenHeight / 2f;
         }
 
         private void UpdateGrade(int key, params object[] para) {
@@ -66,8 +66,8 @@ namespace SydaTia.Game
         /// </summary>
         /// <param name="pos"></param>
         public void FreeGiftBoxCheck(Vector3 pos) {
-            if (TSingleton<TimerControllMgr>.S.FlyGiftAvaliable) {
-                TSingleton<TimerControllMgr>.S.FlyGiftAvaliable = false;
+            if (TSingleton<TimerControllMgr>.S.FlyGiftAvailable) {
+                TSingleton<TimerControllMgr>.S.FlyGiftAvailable = false;
                 // The position goes as an "x,y,z" string built with the current culture's number
                 // format.
                 TSingleton<EventSystem>.S.Send<EventID>(EventID.ShowFlyGift, string.Format("{0},{1},{2}", pos.x, pos.y, pos.z));
@@ -91,7 +91,7 @@ namespace SydaTia.Game
         /// <param name="pos"></param>
         /// <param name="count"></param>
         public void CreateDiamond(Vector3 pos, int count, int reward) {
-            DataClassHandler<GameData>.data.AddDiamont(reward);
+            DataClassHandler<GameData>.data.AddDiamond(reward);
             for (int i = 0; i < count; i++) {
                 GameObject go = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("FlyDiamond");
                 go.transform.parent = GameplayMgr.S.trsRootEntity;

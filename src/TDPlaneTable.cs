@@ -95,7 +95,7 @@ namespace SydaTia.Game
 		/// <summary>
 		/// Speed bar of the shop: the quickest hit interval of the table over this plane's.
 		/// </summary>
-		public static float GetSpeedRercent(int key)
+		public static float GetSpeedPercent(int key)
 		{
 			TDPlane data = GetData(key);
 			float min = float.MaxValue;

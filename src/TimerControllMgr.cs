@@ -15,12 +15,12 @@ namespace SydaTia.Game
         //flay gift
         private bool m_IsShowFlyGift;
         private int m_FlyGiftCount;
-        private bool m_FlyGiftAvaliable;
+        private bool m_FlyGiftAvailable;
         //Free buy plane
-        private bool m_FreeBuyPlaneAvailiable;
+        private bool m_FreeBuyPlaneAvailable;
         private int m_FreeBuyCount;
         //free level up
-        private bool m_FreeLevelUpAvaliable;
+        private bool m_FreeLevelUpAvailable;
         private int m_FreeLevelUpCount;
         //Free diamonds
         private bool m_FreeDiamond;
@@ -35,11 +35,11 @@ namespace SydaTia.Game
 
         public int AdBuyInterCount { get { return m_AdBuyInterCount; } }
         public bool BonusCheck { set { m_BonusCheck = value; } get { return m_BonusCheck; } }
-        public bool FlyGiftAvaliable { set { m_FlyGiftAvaliable = value; } get { return m_FlyGiftAvaliable; } }
+        public bool FlyGiftAvailable { set { m_FlyGiftAvailable = value; } get { return m_FlyGiftAvailable; } }
         public bool FreeBox { set { m_FreeBox = value; } }
         public bool FreeDiamond { set { m_FreeDiamond = value; } get { return m_FreeDiamond; } }
-        public bool FreeLevelUpAvaliable { set { m_FreeLevelUpAvaliable = value; } get { return m_FreeLevelUpAvaliable; } }
-        public bool FreeBuyPlane { set { m_FreeBuyPlaneAvailiable = value; TSingleton<EventSystem>.S.Send(EventID.FreeBuyPlane); } get { return m_FreeBuyPlaneAvailiable; } }
+        public bool FreeLevelUpAvailable { set { m_FreeLevelUpAvailable = value; } get { return m_FreeLevelUpAvailable; } }
+        public bool FreeBuyPlane { set { m_FreeBuyPlaneAvailable = value; TSingleton<EventSystem>.S.Send(EventID.FreeBuyPlane); } get { return m_FreeBuyPlaneAvailable; } }
         public bool IsShowFlyGift { set { m_IsShowFlyGift = value; } }
 
         /// <summary>
@@ -47,12 +47,12 @@ namespace SydaTia.Game
         /// of scaled time, so speed changes affect them.
         /// </summary>
         public void StartTimeCheck() {
-            TSingleton<EventSystem>.S.Register<EventID>(EventID.UpdateGrade, UpDateGrade);
+            TSingleton<EventSystem>.S.Register<EventID>(EventID.UpdateGrade, UpdateGrade);
             // Loads the level table for the current grade before the diamond checker first reads
             // it.
-            UpDateGrade(0);
+            UpdateGrade(0);
             // The first free plane buy is available at once.
-            m_FreeBuyPlaneAvailiable = true;
+            m_FreeBuyPlaneAvailable = true;
             TMonoSingleton<Timer>.S.Post2Really(delegate (int count) {
                 DataClassHandler<GameData>.data.CheckShootCount();
 
@@ -62,7 +62,7 @@ namespace SydaTia.Game
                 if (DataClassHandler<GameData>.data.grade >= 2) {
                     m_AdBuyInterCount++;
                 }
-                DataClassHandler<GameData>.data.FylGiftChecker();
+                DataClassHandler<GameData>.data.FlyGiftChecker();
                 DataClassHandler<GameData>.data.SpeedUpChecker();
                 DataClassHandler<GameData>.data.DoubleCoinChecker();
                 DataClassHandler<GameData>.data.WheelRecoverChecker();
@@ -80,7 +80,7 @@ namespace SydaTia.Game
         /// </summary>
         /// <param name="key"></param>
         /// <param name="para"></param>
-        private void UpDateGrade(int key, params object[] para) {
+        private void UpdateGrade(int key, params object[] para) {
             m_TdLevelSub = TDLevelSubUpTable.GetData(DataClassHandler<GameData>.data.grade);
         }
 
@@ -109,7 +109,7 @@ namespace SydaTia.Game
                 // Shows a fly gift every 45 seconds while none is on screen.
                 if (m_FlyGiftCount >= 45) {
                     m_IsShowFlyGift = true;
-                    m_FlyGiftAvaliable = true;
+                    m_FlyGiftAvailable = true;
                     m_FlyGiftCount = 0;
                     TSingleton<EventSystem>.S.Send(EventID.ShowFlyGift);
                 }
@@ -117,24 +117,24 @@ namespace SydaTia.Game
         }
 
         private void FreePlaneBuyChecker() {
-            if (!m_FreeBuyPlaneAvailiable) {
+            if (!m_FreeBuyPlaneAvailable) {
                 m_FreeBuyCount++;
                 if (m_FreeBuyCount >= 60) {
                     m_FreeBuyCount -= 60;
-                    m_FreeBuyPlaneAvailiable = true;
+                    m_FreeBuyPlaneAvailable = true;
                     TSingleton<EventSystem>.S.Send(EventID.FreeBuyPlane);
                 }
             }
         }
 
         private void FreeLevelUpChecker() {
-            if (!m_FreeLevelUpAvaliable) {
+            if (!m_FreeLevelUpAvailable) {
                 m_FreeLevelUpCount++;
                 // Uses greater than, so a level up unlocks after 61 seconds, unlike the 60 used
                 // for plane buys.
                 if (m_FreeLevelUpCount > 60) {
                     m_FreeLevelUpCount -= 60;
-                    m_FreeLevelUpAvaliable = true;
+                    m_FreeLevelUpAvailable = true;
                 }
             }
         }

@@ -12,17 +12,17 @@ namespace SydaTia.Game
     /// </summary>
     public class TowerMgr : TSingleton<TowerMgr>
     {
-        private float m_DiePosionY;
+        private float m_DiePositionY;
         private Dictionary<int, TowerBase> m_DicTower = new Dictionary<int, TowerBase>();
         private UpgradeHandler m_TowerPriceHandler;
-        private UpgradeHandler m_TowerPowerHander;
+        private UpgradeHandler m_TowerPowerHandler;
         //power and price
         private float m_PriceRate = 0;
         private float m_PowerRate;
         public float PriceRate { get { return m_PriceRate; } }
         public float PowerRate { get { return m_PowerRate; } }
 
-        public float DiePostionY { set { m_DiePosionY = value; } get { return m_DiePosionY; } }
+        public float DiePositionY { set { m_DiePositionY = value; } get { return m_DiePositionY; } }
 
         /// <summary>
         /// Subscribes once; calling Init again would add duplicate handlers.
@@ -30,9 +30,9 @@ namespace SydaTia.Game
         public void Init() {
             EasyTouch.On_DoubleTap += OnDoubleTap;
             m_TowerPriceHandler = DataClassHandler<GameData>.data.GetShopHandlerByKey(ShopSpecialType.discount.GetEnumName());
-            m_TowerPowerHander = DataClassHandler<GameData>.data.GetShopHandlerByKey(ShopSpecialType.strengh.GetEnumName());
+            m_TowerPowerHandler = DataClassHandler<GameData>.data.GetShopHandlerByKey(ShopSpecialType.strengh.GetEnumName());
             m_TowerPriceHandler.On_ActionUpdateValue += UpdatePrice;
-            m_TowerPowerHander.On_ActionUpdateValue += UpdatePower;
+            m_TowerPowerHandler.On_ActionUpdateValue += UpdatePower;
             UpdatePrice();
             UpdatePower();
         }
@@ -70,7 +70,7 @@ namespace SydaTia.Game
         /// </summary>
         private void UpdatePower() {
             // A strength value of 0.5 gives a power rate of 1.5.
-            m_PowerRate = 1 + m_TowerPowerHander.Value;
+            m_PowerRate = 1 + m_TowerPowerHandler.Value;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace SydaTia.Game
             TowerBase tower = go.AddMissingComponent<TowerBase>();
             go.transform.parent = GameplayMgr.S.trsRootEntity;
             go.transform.position = pos;
-            m_DiePosionY = pos.y;
+            m_DiePositionY = pos.y;
             m_DicTower.Add(id, tower);
         }
 

@@ -53,7 +53,7 @@ namespace SydaTia.Game
             {
                 this.transform.Rotate(new Vector3(0, Define.WEAPON_ROTATE_SPEED, 0) * Time.deltaTime, Space.World);
                 // Past z 15 the blade has left the field and goes back to the pool.
-                if (this.transform.position.z > 15) { Recyle(); }
+                if (this.transform.position.z > 15) { Recycle(); }
             }
             
         }
@@ -67,17 +67,17 @@ namespace SydaTia.Game
                 m_Dmg -= other.GetComponent<GrassBase>().Hit(m_Dmg);
                 if (m_CutCount <= 0 || m_Dmg <= 0)
                 {
-                    Recyle();
+                    Recycle();
                 }
             }
             if (other.transform.CompareTag("BoxPrice"))
             {
                 other.transform.GetComponent<BoxPirceBase>().Hit();
-                Recyle();
+                Recycle();
             }
         }
 
-        void Recyle()
+        void Recycle()
         {
             // Velocity is zeroed before pooling so a reused blade does not add its old speed to
             // the next throw.

@@ -23,7 +23,7 @@ namespace SydaTia.Game
         /// Each id owns the range [start, start + weight): weights 2, 3, 5 give 0-2, 2-5, 5-10 of a
         /// total 10.
         /// </summary>
-        public int GetRandamRewardId() {
+        public int GetRandomRewardId() {
             int totalRate = 0;
             m_DicRandomWheel.Clear();
             for (int i = 0; i < TDWheelTable.count; i++) {
@@ -39,9 +39,9 @@ namespace SydaTia.Game
                 m_DicRandomWheel.Add(TDWheelTable.dataList[i].id, rateList);
             }
             // With zero total weight no range matches and 0 is returned.
-            int ramdom = RandomHelper.Range(0, totalRate);
+            int random = RandomHelper.Range(0, totalRate);
             foreach (int id in m_DicRandomWheel.Keys) {
-                if (ramdom >= m_DicRandomWheel[id][0] && ramdom < m_DicRandomWheel[id][1]) {
+                if (random >= m_DicRandomWheel[id][0] && random < m_DicRandomWheel[id][1]) {
                     return id;
                 }
             }

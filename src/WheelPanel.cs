@@ -33,7 +33,7 @@ namespace SydaTia.Game
             {
                 return;
             }
-            TDWheel wheel = TDWheelTable.GetData(TSingleton<WheelMgr>.S.GetRandamRewardId());
+            TDWheel wheel = TDWheelTable.GetData(TSingleton<WheelMgr>.S.GetRandomRewardId());
             TSingleton<HandlerMgr>.S.GetHandlerByName(wheel.handler).handler(wheel.amount);
         }
 

@@ -76,7 +76,7 @@ namespace Game.Tests
                $"drag {Cells}1 GamingPanel/DeletePlane", "tap DeletePanel/m_BtnNo");
             Assert.Null(LevelAt(0));
             Assert.Equal(0, LevelAt(1));
-            Assert.NotNull(Host.Find(Cells + "1").GetComponent<GridItem>().PlanlPrefab);
+            Assert.NotNull(Host.Find(Cells + "1").GetComponent<GridItem>().PlanePrefab);
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace Game.Tests
             Assert.Equal(0, Data.signData.signId);
             Assert.Equal(TaskStateEnum.Active, Data.taskData.lstDailyTasks[0].state);
             Assert.False(AudioMgr.S.isSoundEnable);
-            Assert.NotNull(Host.Find(Cells + "0").GetComponent<GridItem>().PlanlPrefab);
+            Assert.NotNull(Host.Find(Cells + "0").GetComponent<GridItem>().PlanePrefab);
         }
 
         [Fact]

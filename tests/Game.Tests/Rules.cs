@@ -25,7 +25,7 @@ namespace Game.Tests
             Assert.False(PlayerInfoMgr.AddDiamond(-1));
             Assert.True(PlayerInfoMgr.AddDiamond(0));
             Data.AddGoldCount(new BigInteger(-5));
-            Data.AddDiamont(-5);
+            Data.AddDiamond(-5);
             Assert.Equal("0", Data.strCoins);
             Assert.Equal(0, Data.diamonds);
             Assert.False(PlayerInfoMgr.AddPiggyCoins(new BigInteger(-1)));
@@ -220,7 +220,7 @@ namespace Game.Tests
         public void WheelDrawsByWeightAndSpinsRecoverEvery480Seconds()
         {
             Start();
-            var drawn = Enumerable.Range(0, 2000).Select(_ => WheelMgr.S.GetRandamRewardId()).ToList();
+            var drawn = Enumerable.Range(0, 2000).Select(_ => WheelMgr.S.GetRandomRewardId()).ToList();
             Assert.All(drawn, id => Assert.InRange(id, 1, 5));
             Assert.InRange(drawn.Count(id => id == 1), 450, 750);
             Assert.InRange(drawn.Count(id => id == 5), 120, 300);
